@@ -1,0 +1,34 @@
+public class Jew6 : Jewelry
+{
+    public Jew6()
+    {
+        m_jewelryType = JewelryType.Jew6;
+    }
+
+    /// <summary>
+    /// Adds 40 plus 5 per further level, so level 3 adds 50.
+    /// </summary>
+    public override void Init()
+    {
+        // 효과 중복 적용 안됨
+		Player.Instance.m_playerCharacter.m_scoreAirTakePoint += 40 +(m_level-1)*5;
+    }
+
+
+    public override string GetSkillInfo(int value, int level = 0)
+    {
+        if (level == 0)
+            level = m_level;
+
+        switch (value)
+        {
+            case 0: // 설명
+                return LocalizationManager.Instance.GetJewerlyInfo1(m_jewelryType);
+
+            case 1: // 레벨에 따른 수치
+                return string.Format(LocalizationManager.Instance.GetJewerlyInfo2(m_jewelryType), 40 + (level - 1)*5);
+            default:
+                return base.GetSkillInfo(value, level);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+using System.Collections.Generic;
+
+/// <summary>
+/// Calls OnMagicCoin on every overlapping Hurdle object each frame, so it may be called many times
+/// on the same tile.
+/// </summary>
+public class MagicCoinCollider : TimeBasedController 
+{
+	public BoxCollider m_collider;
+
+	
+	public override void Update ()
+	{
+		base.Update ();
+		
+		OnCheckObject();
+	}
+
+
+	void OnCheckObject()
+	{
+		if(MapManager.Instance.m_currantMapType == MapManager.MapType.Mini)
+			return;
+        
+		OnCheckCollider(Tile.Type.Hurdle);
+	}
+
+	void OnCheckCollider(Tile.Type type)
+	{
+		if(ObjectManager.Instance.m_activeGameObjectDictionary.ContainsKey(type) == false)
+			return;
+
+            
+        LinkedList<GameObject> list = ObjectManager.Instance.m_activeGameObjectDictionary[type];
+		
+		foreach(GameObject obj in list)
+		{
+			if(!obj.activeInHierarchy) continue;
+			
+			BoxCollider collider = obj.GetComponent<BoxCollider>();
+				
+			
+			Bounds targetBounds = collider.bounds;					
+			if(targetBounds.Intersects( m_collider.bounds ))
+			{
+                obj.GetComponent<Tile>().OnMagicCoin();
+			}
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds sprite animation assets assigned in the inspector for use by other managers.
+/// </summary>
+public class ObjectManagerSupport : MonoBehaviour
+{
+    public List<tk2dSpriteAnimation> m_objectSpriteAnimationList;
+
+    // Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

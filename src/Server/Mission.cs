@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Server
+{
+	/// <summary>
+	/// Holds no state or behaviour.
+	/// </summary>
+	public class Mission
+	{
+		public Mission()
+		{
+		}
+	}
+}
