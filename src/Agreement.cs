@@ -19,8 +19,8 @@ public class Agreement : ButtonClickHandler {
     public UICheckbox leftCheckBox;
     public UICheckbox rightCheckBox;
 
-    string leftURL = "http://203.0.113.10:82/kittyrush/eula.txt";
-    string rightURL = "http://203.0.113.10:82/kittyrush/information.txt";
+    string leftURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.10") + ":82/kittyrush/eula.txt";
+    string rightURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.10") + ":82/kittyrush/information.txt";
 
 	// Use this for initialization
 	void Start () {

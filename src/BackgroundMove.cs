@@ -134,8 +134,8 @@ public class BackgroundMove : MonoBehaviour
 				break;
 			}
 			case BackgroundType.Nearst:
-				float speed = Player.Instance.GetMoveSpeedX() * Time.deltaTime * 1.5f;
-				transform.Translate(new Vector3(-speed, 0, 0));
+				float nearstSpeed = Player.Instance.GetMoveSpeedX() * Time.deltaTime * 1.5f;
+				transform.Translate(new Vector3(-nearstSpeed, 0, 0));
 				if (transform.position.x < -1024)
 				{ 	// 그림 절반 가량 가면 제자리로 옮기기
 					transform.Translate(new Vector3(2048, 0, 0));

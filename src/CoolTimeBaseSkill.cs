@@ -18,7 +18,7 @@ public class CoolTimeBaseSkill
 
     OnReadyDelegate m_onReadyDelegate;
 
-    public CoolTimeBaseSkill(float delayTime, float actionTime, OnReadyDelegate onReadyDelegate, bool isAutoCoolTimeCount, bool isActOnGameStart)
+    public CoolTimeBaseSkill(float delayTime, float actionTime, OnReadyDelegate onReadyDelegate, bool isAutoCoolTimeCount = true, bool isActOnGameStart = false)
     {
         m_isAutoCoolTimeCount = isAutoCoolTimeCount;
         m_baseDelayTime = delayTime;

@@ -21,7 +21,7 @@ public class FreeGambleRemainLabel : MonoBehaviour
     {
         // It updates every frame so the countdown ticks. Any status other than the three shown
         // leaves the text unchanged.
-        if (type == GambleData.GambleType.GrowCash)
+        if (type == GambleData.GambleType.PresentNormal)
         {
             GambleData.GambleStatus status = ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(type);
             switch (status)

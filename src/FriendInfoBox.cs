@@ -106,7 +106,7 @@ public class FriendInfoBox : ButtonClickHandler {
 		{
 			m_point.SetActive(false);	
 			switch (((FriendInfo)info).m_friendType) {
-				case FriendInfo.FriendType.NONE:
+				case FriendInfo.FriendType.Normal:
 					m_removeButton.SetActive(true);
 					break;
 				default:

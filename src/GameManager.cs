@@ -675,7 +675,7 @@ public class GameManager : MonoBehaviour
 			return;
 		}
 		
-		BoostManager.Instance.UseBoost( BoostData.UseType.LobbyToGame );
+		BoostManager.Instance.UseBoost( BoostData.UseType.Shop );
 	}
 	
 	private void Update()
@@ -867,7 +867,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		
-		if( m_relyDialog.GetComponent<RelyDialog>().GetRelayType() != RelyDialog.Type.None )
+		if( m_relyDialog.GetComponent<RelyDialog>().GetRelayType() != RelyDialog.RelayType.NONE )
 		{
 			ShowRelyDialog();
 		}

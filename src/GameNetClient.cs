@@ -130,13 +130,13 @@ public class GameNetClient : NetClient
             // The login host is resolved once, at construction. If the lookup throws, a fixed
             // endpoint on the same port 20002 is used instead. SetServerIP can replace either one
             // later.
-            var host = Dns.GetHostByName("login.game.example");
+            var host = Dns.GetHostByName(PlayerPrefs.GetString("ServerHost", "login.game.example"));
             m_serverIP = new IPEndPoint(host.AddressList[0], 20002); //빌더에서 로그인 서버 서버 IP로 변경
         }
         catch (Exception err)
         {
             Debug.Log(err);
-            m_serverIP = new IPEndPoint(IPAddress.Parse("203.0.113.10"), 20002);
+            m_serverIP = new IPEndPoint(IPAddress.Parse(PlayerPrefs.GetString("ServerHost", "203.0.113.10")), 20002);
         }
 
         // 프로토콜별 함수 설정

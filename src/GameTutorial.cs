@@ -307,7 +307,7 @@ public class GameTutorial : MonoBehaviour
         }
 
         if (Player.Instance.m_playerCharacter.IsDead() || Time.timeScale == 0 ||
-            Player.Instance.m_state == Player.State.START)
+            Player.Instance.m_state == Player.State.Ready)
             return;
 
 

@@ -25,7 +25,7 @@ public class GatewayNetClient : NetClient
 		this.m_state = GatewayNetClient.State.CONNECTING;
 		try
 		{
-			IPHostEntry hostByName = Dns.GetHostByName("203.0.113.10");
+			IPHostEntry hostByName = Dns.GetHostByName(PlayerPrefs.GetString("ServerHost", "203.0.113.10"));
 			// Uses the first resolved address only; a resolve or connect failure lands in the
 			// catch block and shows a popup.
 			this.Connect(new IPEndPoint(hostByName.AddressList[0], 20000));

@@ -54,7 +54,7 @@ public class HurdleSideCollider : MonoBehaviour
             return;
 
         // A hurdle that has left Idle, for example after being hit, is dropped without any reward.
-        if (m_innerHurdle.GetComponent<MHurdle>().m_state != MHurdle.State.Idle)
+        if (m_innerHurdle.GetComponent<MHurdle>().m_state != MHurdle.State.None)
         {
             m_innerHurdle = null;
             return;

@@ -44,16 +44,16 @@ public class LobbyPointButton : MonoBehaviour
         // The dot turns on when either gamble is possible and off only when neither is.
         if (m_redDot.activeInHierarchy == false)
         {
-            if (ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentNormal) == Server.GambleData.GambleStatus.Possible
-                || ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentPremium) == Server.GambleData.GambleStatus.Possible)
+            if (ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentNormal) == Server.GambleData.GambleStatus.Free
+                || ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentPremium) == Server.GambleData.GambleStatus.Free)
             {
                 m_redDot.SetActive(true);
             }
         }
         else if(m_redDot.activeInHierarchy == true)
         {
-            if (ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentNormal) != Server.GambleData.GambleStatus.Possible
-                && ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentPremium) != Server.GambleData.GambleStatus.Possible)
+            if (ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentNormal) != Server.GambleData.GambleStatus.Free
+                && ApplicationManager.Instance.m_gameNetClient.m_gamble.GetGambleStatus(Server.GambleData.GambleType.PresentPremium) != Server.GambleData.GambleStatus.Free)
             {
                 m_redDot.SetActive(false);
             }

@@ -46,19 +46,19 @@ public class LogInPanel : ButtonClickHandler
 		switch(m_connectServer)
 		{
 		case ConnectServer.LOCAL:
-			m_versionURL = "http://192.168.0.37/kittyrush/version.txt";
-			m_maintenanceURL = "http://192.168.0.37/kittyrush/maintenance.txt";
-			m_maintenanceTextURL = "http://192.168.0.37/kittyrush/maintenance_notice.txt";
+			m_versionURL = "http://" + PlayerPrefs.GetString("ServerHost", "192.168.0.37") + "/kittyrush/version.txt";
+			m_maintenanceURL = "http://" + PlayerPrefs.GetString("ServerHost", "192.168.0.37") + "/kittyrush/maintenance.txt";
+			m_maintenanceTextURL = "http://" + PlayerPrefs.GetString("ServerHost", "192.168.0.37") + "/kittyrush/maintenance_notice.txt";
 			break;
 		case ConnectServer.TEST:
-			m_versionURL = "http://203.0.113.10:82/kittyrush/version.txt";
-			m_maintenanceURL = "http://203.0.113.10:82/kittyrush/maintenance.txt";
-			m_maintenanceTextURL = "http://203.0.113.10:82/kittyrush/maintenance_notice.txt";
+			m_versionURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.10") + ":82/kittyrush/version.txt";
+			m_maintenanceURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.10") + ":82/kittyrush/maintenance.txt";
+			m_maintenanceTextURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.10") + ":82/kittyrush/maintenance_notice.txt";
 			break;
 		case ConnectServer.REAL:
-			m_versionURL = "http://203.0.113.20:82/kittyrush/version.txt";
-			m_maintenanceURL = "http://203.0.113.20:82/kittyrush/maintenance.txt";
-			m_maintenanceTextURL = "http://203.0.113.20:82/kittyrush/maintenance_notice.txt";
+			m_versionURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.20") + ":82/kittyrush/version.txt";
+			m_maintenanceURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.20") + ":82/kittyrush/maintenance.txt";
+			m_maintenanceTextURL = "http://" + PlayerPrefs.GetString("ServerHost", "203.0.113.20") + ":82/kittyrush/maintenance_notice.txt";
 			break;
 		}
 	}

@@ -13,6 +13,7 @@ public class MapManager : MonoBehaviour {
 		Boss,
 		Tutorial,
 		Mini,
+		New,
 		None
 	}
 	public enum MiniGameType {

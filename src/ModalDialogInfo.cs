@@ -32,7 +32,7 @@ public class ModalDialogInfo
 
 	public ModalDialogInfo(string info,
 	                       ModalDialog.OnYesFunction yesFunction,
-	                       ModalDialog.OnNoFunction noFunction,
+	                       ModalDialog.OnNoFunction noFunction = null,
 	                       ButtonType buttonType = ButtonType.NORMAL)
 	{
 		m_type = ModalDialogType.TEXT;
@@ -49,9 +49,9 @@ public class ModalDialogInfo
 
 	public ModalDialogInfo(ModalDialogType type,
                           Server.PresentInfo info,
-	                      bool isLevelup,
-	                      ModalDialog.OnYesFunction yesFunction,
-                          ModalDialog.OnNoFunction noFunction,
+	                      bool isLevelup = false,
+	                      ModalDialog.OnYesFunction yesFunction = null,
+                          ModalDialog.OnNoFunction noFunction = null,
                           ButtonType buttonType = ButtonType.OK_ONLY,
 	                       int cost = 0)
 	{

@@ -120,7 +120,7 @@ public class PetMove : MonoBehaviour {
 					return;
 				}
 				
-				if(m_brokenHurdleTarget.GetComponent<Tile>().m_state != Tile.State.Current)
+				if(m_brokenHurdleTarget.GetComponent<Tile>().m_state != Tile.State.None)
 				{
 					m_brokenHurdleTarget = null;
 					return;
@@ -444,7 +444,7 @@ public class PetMove : MonoBehaviour {
 				continue;
 			}
 			
-			if(gameObject.GetComponent<Tile>().m_state != Tile.State.Current)
+			if(gameObject.GetComponent<Tile>().m_state != Tile.State.None)
 			{
 				continue;
 			}

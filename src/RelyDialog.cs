@@ -49,7 +49,7 @@ public class RelyDialog : ButtonClickHandler
 	{
 		SoundManager.Instance.PlaySound("take_item_relay");
 
-		Server.BoostData.Type relayBoostType = Server.BoostData.Type.RELAYREVIVE;
+		Server.BoostData.Type relayBoostType = Server.BoostData.Type.RunningMan;
 		BoostManager.Instance.UseBoost(relayBoostType);
 	}
 
@@ -57,7 +57,7 @@ public class RelyDialog : ButtonClickHandler
 	{
 		SoundManager.Instance.PlaySound("take_item_relay");
 
-		Server.BoostData.Type relayBoostType = Server.BoostData.Type.RELAYREVIVE;
+		Server.BoostData.Type relayBoostType = Server.BoostData.Type.RunningMan;
 		BoostManager.Instance.UseBoost(relayBoostType);
 	}
 
@@ -232,7 +232,7 @@ public class RelyDialog : ButtonClickHandler
 
 		m_currentType = RelayType.NONE;
 
-		Server.BoostInfo relayItem = ApplicationManager.Instance.m_gameNetClient.m_boosts.GetBoostInfo((short)Server.BoostData.Type.RELAYREVIVE);
+		Server.BoostInfo relayItem = ApplicationManager.Instance.m_gameNetClient.m_boosts.GetBoostInfo((short)Server.BoostData.Type.RunningMan);
 
 		if(GameManager.Instance.m_isFirstGame)
 		{
@@ -243,7 +243,7 @@ public class RelyDialog : ButtonClickHandler
 		{
 			m_currentType = RelayType.BOOST;
 		}
-		else if(GameManager.Instance.m_playerInfo.m_cash >= BoostManager.Instance.GetBoost(Boost.Type.RELAY).m_boostInfo.m_boostData.m_coinCost)
+		else if(GameManager.Instance.m_playerInfo.m_cash >= BoostManager.Instance.GetBoost((short)Server.BoostData.Type.RunningMan).m_boostInfo.m_boostData.m_coinCost)
 		{
 			m_currentType = RelayType.SAPPHIRE;
 		}

@@ -99,7 +99,7 @@ public class ShopBox : ButtonClickHandler
 		m_shopTag.SetType(m_shopInfo.m_displayType);
 		m_normal.SetActive(false);
 		m_item30.gameObject.SetActive(false);
-		if(m_shopInfo.m_paytype == Cash.PayType.NORMAL)
+		if(m_shopInfo.m_paytype == Cash.PayType.Normal)
 		{
 			m_normal.SetActive(true);
 			m_itemIconSprite.spriteName = string.Format("shop_{0}_{1}", m_shopInfo.m_type, m_shopInfo.m_id);

@@ -141,7 +141,7 @@ public class ShopDialog : ButtonClickHandler
         {
             // The dark backdrop is turned on only for the cash tab when no pay type is set; other
             // tabs always turn it off.
-            if (MAndroidManager.Instance.m_currentPaytype == MAndroidManager.PayType.NONE)
+            if (MAndroidManager.Instance.m_currentPaytype == MAndroidManager.PayType.UNKNOW)
             {
                 m_backDark.SetActive(true);
             }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Lives for 3 seconds after each enable. Every frame it breaks the active hurdle tiles that

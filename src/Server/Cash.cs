@@ -8,6 +8,8 @@ namespace Server
     /// </summary>
 	public class Cash : Display, IPacketSerialize
 	{
+		// Shop tiers: the m_cashType byte (its index in a platform's cash list).
+		public enum TYPE : byte { CASH_NORMAL, CASH_DISCOUNT, CASH_DISCOUNT2, CASH_DISCOUNT3, CASH_DISCOUNT4 }
 		public const int CashPresentCount = 2;
 
 

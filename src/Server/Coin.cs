@@ -8,6 +8,8 @@ namespace Server
     /// </summary>
 	public class Coin : Display, IPacketSerialize
 	{
+		// Shop tiers: the m_coinType byte (its index in the COIN_SHOP list).
+		public enum TYPE : byte { COIN_NORMAL, COIN_DISCOUNT, COIN_DISCOUNT2, COIN_DISCOUNT3, COIN_DISCOUNT4 }
 
         /// <summary>
         /// コインタイプ

@@ -6,6 +6,8 @@ namespace Server
     // ハート情報クラス
 	public class Heart : Display, IPacketSerialize
 	{
+		// Shop tiers: the m_heartType byte (its index in the HEART_SHOP list).
+		public enum TYPE : byte { HEART_NORMAL, HEART_DISCOUNT, HEART_DISCOUNT2, HEART_DISCOUNT3, HEART_DISCOUNT4 }
 
         /// <summary>
         /// ハートタイプ

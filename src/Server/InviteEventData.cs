@@ -26,7 +26,7 @@ namespace Server
 		
 		public static PresentInfo[] m_inviteReward = new PresentInfo[InviteRewardCount]
 		{
-			new PresentInfo(PresentInfo.Type.Gold, 0, 2000),
+			new PresentInfo(PresentInfo.Type.Coin, 0, 2000),
 			new PresentInfo(PresentInfo.Type.Coin, 0, 10000),
 			new PresentInfo(PresentInfo.Type.Cash, 0, 20),
 			new PresentInfo(PresentInfo.Type.Character, (int)Character.Character04, 0)

@@ -10,6 +10,9 @@ namespace Server
 	/// </summary>
 	public class MissionData : IPacketSerialize
 	{
+		// Mission ids of the two boast missions (BOAST_WECHAT, BOAST_WEIBO) whose event tag LevelUp and
+		// GameRanking show; the server's ids, chosen next to the tutorial ones (136, 146-148).
+		public enum Index { Captain1 = 149, Captain2 = 150 }
 		/// <summary>
 		/// Values are sent as a short, so every member must fit in Int16; the 10001 block sits
 		/// apart from the 1..44 block and both ranges are part of the wire format.

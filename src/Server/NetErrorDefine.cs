@@ -1,0 +1,50 @@
+namespace Server
+{
+	/// <summary>
+	/// Result byte of a game reply. Success is 0; RES_OK is another name of Success.
+	/// </summary>
+	public enum NetErrorDefine : byte
+	{
+		Success = 0,
+		Unknown,
+		Warning,
+		Block,
+		AlreadyConnect,
+		InvalidProtocolVersion,
+		InvalidUserID,
+		LoginInGameFailed,
+		NotEnoughCoin,
+		NotEnoughCash,
+		NotEnoughHeart,
+		NotEnoughInventory,
+		NoCashRemain,
+		AlreadyMaxLevelAtGrade,
+		MaxLevel,
+		MaxGrade,
+		AlreadyFullJewelrySlot,
+		InvalidPet,
+		InvalidCharacter,
+		InvalidItem,
+		InvalidJewelry,
+		InvalidBoost,
+		InvalidAdventure,
+		InvalidGuardianAngel,
+		InvalidMail,
+		InvalidName,
+		InvalidPurchaseInfo,
+		AlreadyPurchaseInfo,
+		AlreadyPayed,
+		AlreadyReadMail,
+		NotArrived,
+		UserNotFound,
+		AlreadyFriend,
+		AlreadyFriendRequest,
+		AlreadyRecommand,
+		AlreadyInvite,
+		FriendFull,
+		FriendFullOther,
+		FriendDeleteCountOver,
+		RecommandFriendNotFound,
+		RES_OK = Success,
+	}
+}

@@ -1,0 +1,10 @@
+namespace VallaDor
+{
+	/// <summary>
+	/// An error that can describe itself (PacketErrorInfo).
+	/// </summary>
+	public interface IErrorInfo
+	{
+		string GetErrorMessage();
+	}
+}

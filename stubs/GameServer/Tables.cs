@@ -1,0 +1,102 @@
+// Stand-in for the game's server: the game tables, made with the project's own Server classes (plain values).
+using System;
+using System.Collections.Generic;
+using Server;
+using VallaDor;
+
+static class Tables
+{
+	// Fills the server's ServerData once: characters 0-12, pets 0-20, jewelry 0-20, boosts 0-5,
+	// missions, the shops.
+	public static void Build()
+	{
+		ServerData data = ServerData.Instance;
+		if (data.m_charactersData.m_characterDataList.Count > 0) return;
+
+		for (short i = 0; i <= 12; ++i)
+		{
+			CharacterData character = new CharacterData(i);
+			character.SetInfo("Character " + i, string.Empty, true, 0, 10000 * i, 0, 0, false, Display.DisplayType.None);
+			data.m_charactersData.m_characterDataList.Add(i, character);
+		}
+		for (short i = 0; i <= 20; ++i)
+		{
+			// Grades 1-5, five of each and the last at the top grade.
+			PetData pet = new PetData(i);
+			pet.SetInfo(true, "Pet " + i, (byte)(1 + i / 5), false, DateTime.MinValue, 0, Display.DisplayType.None);
+			data.m_petsData.m_petDataList.Add(i, pet);
+			JewelryData jewelry = new JewelryData(i);
+			jewelry.SetInfo("Jewelry " + i, string.Empty, (byte)(1 + i / 5), true, false, DateTime.MinValue, 0, Display.DisplayType.None);
+			data.m_jewelrysData.m_jewelryDataMap.Add(i, jewelry);
+		}
+		for (short i = 0; i <= 5; ++i)
+		{
+			BoostData boost = new BoostData(i);
+			boost.SetInfo(BoostData.UseType.Shop, "Boost " + i, string.Empty, PresentInfo.Type.Coin, 1000 * (i + 1), Display.DisplayType.None);
+			data.m_boostsData.m_boostDataList.Add(i, boost);
+		}
+
+		AddMission(1, MissionData.Type.Daily, MissionData.Condition.ONE_GAME_RUN_DISTANCE_500, 500);
+		AddMission(2, MissionData.Type.Daily, MissionData.Condition.ONE_GAME_TAKE_COIN_500, 500);
+		// The game tutorial, the two lobby tutorials (pets, jewelry), the store review and the two boasts.
+		AddMission(136, MissionData.Type.Once, MissionData.Condition.TUTORIAL_GAME_PLAY, 1000);
+		AddMission(146, MissionData.Type.Once, MissionData.Condition.TUTORIAL_PET_MIX, 1000);
+		AddMission(147, MissionData.Type.Once, MissionData.Condition.TUTORIAL_JEWELRY_GAMBLE, 1000);
+		AddMission(148, MissionData.Type.Once, MissionData.Condition.WRITE_MARKET_REVIEW, 1000);
+		AddMission((short)MissionData.Index.Captain1, MissionData.Type.Once, MissionData.Condition.BOAST_WECHAT, 1000);
+		AddMission((short)MissionData.Index.Captain2, MissionData.Type.Once, MissionData.Condition.BOAST_WEIBO, 1000);
+
+		ShopData shop = data.m_shopData;
+		for (byte platform = 0; platform < (byte)CashPlatform.Platform.Count; ++platform)
+		{
+			shop.m_cashPlatform.Add(new CashPlatform((CashPlatform.Platform)platform, true));
+			shop.m_cash.Add(new List<Cash>());
+			for (byte type = 0; type <= (byte)Cash.TYPE.CASH_DISCOUNT4; ++type)
+			{
+				double price;
+				int cash;
+				shop.GetCashShop(type, "USD", out price, out cash);
+				shop.m_cash[platform].Add(new Cash(platform, type, type, Cash.PayType.Normal, (short)cash, "cash" + type, "USD", price, true, false, true, Display.DisplayType.None, new PresentInfo[] { new PresentInfo(), new PresentInfo() }));
+			}
+		}
+		for (byte type = 0; type <= (byte)Coin.TYPE.COIN_DISCOUNT4; ++type)
+		{
+			int price;
+			long coin;
+			shop.GetCoinShop(type, out price, out coin);
+			shop.m_coin.Add(new Coin(type, (int)coin, price, Display.DisplayType.None));
+		}
+		for (byte type = 0; type <= (byte)Heart.TYPE.HEART_DISCOUNT4; ++type)
+		{
+			int price, heart;
+			shop.GetHeartShop(type, out price, out heart);
+			shop.m_heart.Add(new Heart(type, heart, price, Display.DisplayType.None));
+		}
+	}
+
+	static void AddMission(short id, MissionData.Type type, MissionData.Condition condition, int coin)
+	{
+		MissionData mission = new MissionData();
+		mission.SetInfo(id, type, "Mission " + id, condition.ToString(), true, -1, condition, 1, new PresentInfo(PresentInfo.Type.Coin, 0, coin), new ScheduleDateTime(), -1, false);
+		ServerData.Instance.m_missionsData.m_missionDataMap.Add(id, mission);
+	}
+
+	// Attendance rewards: 3 weeks of 7 days, coins rising by the day. AttendReward keeps its table
+	// private with no way to fill it, so its layout (i32 weeks, then i32 days and the presents) is
+	// written here.
+	public static void WriteAttendReward(SendPacket packet)
+	{
+		packet.Write(Attend.m_attendWeekCount);
+		for (int week = 0; week < Attend.m_attendWeekCount; ++week)
+		{
+			packet.Write(Attend.m_attendWeekDayCount);
+			for (int day = 0; day < Attend.m_attendWeekDayCount; ++day)
+				packet.Write(AttendReward(week, day));
+		}
+	}
+
+	public static PresentInfo AttendReward(int week, int day)
+	{
+		return new PresentInfo(PresentInfo.Type.Coin, 0, 100 * (day + 1));
+	}
+}

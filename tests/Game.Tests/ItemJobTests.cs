@@ -1,0 +1,198 @@
+extern alias GameServer;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Server;
+using UnityEngine;
+using Xunit;
+using Account = GameServer::Account;
+
+/// <summary>
+/// The lobby's item jobs (characters, nickname, pets, jewelry, upgrades, boosts): the GameNetClient
+/// request each dialog makes, the stand-in's reply, the client's handler and its account after it.
+/// </summary>
+[Collection("Server")]
+public class ItemJobTests
+{
+	readonly GameNetClient m_client;
+
+	public ItemJobTests(ServerFixture server)
+	{
+		EngineHost.Reset();
+		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
+		m_client = ApplicationManager.Instance.m_gameNetClient;
+	}
+
+	// Logs in as a new signed-in player whose account the server holds as `setup` leaves it.
+	void Login(Action<Account> setup)
+	{
+		string id = Guid.NewGuid().ToString("N");
+		setup(Account.Login(id, string.Empty));
+		WeiboManager.Instance.isHaveWeiboUserData = true;
+		WeiboManager.Instance.m_id = id;
+		m_client.ConnectAll();
+		Assert.True(EngineHost.RunUntil(() => m_client.m_state == GameNetClient.State.COMPLETE, 20));
+	}
+
+	// Runs frames until the reply's handler has run; the result it read.
+	NetErrorDefine Request(Action<GameNetClient.RequestInfo> send)
+	{
+		NetErrorDefine? result = null;
+		send(new GameNetClient.RequestInfo(r => result = r, false, false));
+		Assert.True(EngineHost.RunUntil(() => result != null, 10));
+		return result.Value;
+	}
+
+	// The engine's part for a lobby object a handler looks up by name: an inactive child of "UI Root".
+	static T Ui<T>(string name) where T : Component { return Ui(name).AddComponent<T>(); }
+
+	static GameObject Ui(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.parent = (GameObject.Find("UI Root") ?? new GameObject("UI Root")).transform;
+		return go;
+	}
+
+	// What a draw's result hides and shows.
+	static void GambleResultScene()
+	{
+		Ui("LastBackground");
+		Ui("LobbyMain");
+		Ui("LobbyTop");
+		Ui<GambleResultDialog>("GambleResultDialog");
+	}
+
+	[Fact]
+	public void CharacterIsBoughtSelectedNamedAndLevelledUp()
+	{
+		Login(a => { a.m_playerInfo.m_coin = 30000; a.m_characters.GetCharInfo(2).Open(true); });
+		Ui<CharacterNameDialog>("CharacterNameDialog");
+		CharacterInfo info = m_client.m_characters.GetCharInfo(2);
+		long coin = 30000 - info.m_characterData.GetCoinCostApplyDiscount() - info.GetCoinForLevelUp();
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestCharacterBuy(r, 2)));
+		Assert.True(info.m_activate);
+		Assert.Equal(2, m_client.m_playerInfo.m_character);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestCharacterName(r, 2, "Kit")));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestCharacterLevelUp(r, 2)));
+		Assert.Equal("Kit", info.m_name);
+		Assert.Equal(2, info.m_level);
+		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
+	}
+
+	[Fact]
+	public void NicknameIsRegistered()
+	{
+		Login(a => { });
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestNickname(r, "Runner")));
+		Assert.Equal("Runner", m_client.m_playerInfo.m_nickname);
+	}
+
+	[Fact]
+	public void PetIsHatchedSelectedLevelledUpAndMixed()
+	{
+		// Pets 0 and 1 (grade 1) at their top level, to be mixed.
+		Login(a => { a.m_playerInfo.m_coin = 20000; a.m_pets.GetPetInfo(0).SetInfo(10, true, DateTime.Now); a.m_pets.GetPetInfo(1).SetInfo(10, true, DateTime.Now); });
+		GambleResultScene();
+		Ui<PetDialog>("PetDialog").m_petPanel = Ui<PetPanel>("PetPanel");
+		PetDialog.Instance.m_petPanel.DragPanel = Ui<UIDraggablePanel2>("DragPanel");
+		Ui<PetShopDialog>("PetShopDialog").m_countLabel = Ui<UILabel>("Count");
+		Ui<PetMixDialog>("PetMixDialog");
+		Ui<PetInfoDialog>("PetInfoDialog");
+		Ui<PetMixResultItem>("PetMixResultItem");
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPetGamble(r, 0, false)));
+		PetInfo pet = m_client.m_pets.m_petList.Values.Single(p => p.m_activate && p.m_level == 1);
+		Assert.Equal(pet.m_petData.m_pet, m_client.m_playerInfo.m_pet);
+		long coin = 20000 - PetsData.GetGambleCoinCost() - pet.GetCoinForLevelUp() - m_client.m_pets.GetPetInfo(0).GetCoinForMix();
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPetLevelUp(r, pet.m_petData.m_pet)));
+		Assert.Equal(2, pet.m_level);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPetMix(r, 0, 0, 1)));
+		Assert.False(m_client.m_pets.GetPetInfo(0).m_activate || m_client.m_pets.GetPetInfo(1).m_activate);
+		Assert.Single(m_client.m_pets.m_petList.Values, p => p.m_activate && p.m_petData.m_grade == 2);
+		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
+	}
+
+	[Fact]
+	public void JewelIsDrawnLevelledUpEquippedMixedAndSlotted()
+	{
+		// Jewels 0 and 1 (grade 1) at their top level, to be mixed.
+		Login(a => { a.m_playerInfo.m_coin = 30000; a.m_playerInfo.m_cash = 100; a.m_jewelrys.GetJewelryInfo(0).SetInfo(10, true); a.m_jewelrys.GetJewelryInfo(1).SetInfo(10, true); });
+		GambleResultScene();
+		Ui<JewerlyDialog>("JewerlyDialog").m_jewelryPanel = Ui<JewerlyPanel>("JewerlyPanel");
+		JewerlyDialog.Instance.m_jewelryPanel.DragPanel = Ui<UIDraggablePanel2>("DragPanel");
+		Ui<JewerlyInfoDialog>("JewerlyInfoDialog");
+		Ui<JewerlyMixResultItem>("JewerlyMixResultItem");
+		Ui<JewerlyMixDialog>("JewerlyMixDialog");
+		Jewelrys jewelrys = m_client.m_jewelrys;
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryGamble(r, 0, false)));
+		JewelryInfo jewel = jewelrys.m_jewelryMap.Values.Single(j => j.m_activate && j.m_level == 1);
+		short id = jewel.m_jewelryData.m_jewelry;
+		long coin = 30000 - JewelrysData.GetGambleCoinCost() - jewel.GetCoinForLevelUp() - jewelrys.GetJewelryInfo(0).GetCoinForMix();
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryLevelUp(r, id)));
+		Assert.Equal(2, jewel.m_level);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelrySlotEquip(r, 0, id)));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryMix(r, 0, 0, 1)));
+		short made = jewelrys.m_jewelryMap.Values.Single(j => j.m_activate && j.m_jewelryData.m_grade == 2).m_jewelryData.m_jewelry;
+		Assert.False(jewelrys.isHaveJewelry(0) || jewelrys.isHaveJewelry(1));
+		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelrySlotBuy(r, made)));
+		Assert.Equal(new short[] { id, made, -1 }, jewelrys.m_jewelrySlot.m_jewelrySlot);
+		Assert.Equal(100 - 49, m_client.m_playerInfo.m_cash);
+	}
+
+	[Fact]
+	public void AbilitiesAreUpgraded()
+	{
+		Login(a => { });
+		PlayerInfo p = m_client.m_playerInfo;
+		long coin = p.m_coin - p.GetCoinForStaminaLevelUp() - p.GetCoinForFoodLevelUp() - p.GetCoinForFeverLevelUp();
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestStaminaLevelUp(r)));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestFoodLevelUp(r)));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestFeverLevelUp(r)));
+		Assert.Equal(new byte[] { 2, 2, 2 }, new[] { p.m_staminaLevel, p.m_foodLevel, p.m_feverLevel });
+		Assert.Equal(coin, p.m_coin);
+	}
+
+	[Fact]
+	public void BoostIsBoughtThenUsedAtTheRunStart()
+	{
+		Login(a => a.m_playerInfo.m_coin = 10000);
+		// The run's objects the boost's effect reaches.
+		GameManager run = Ui<GameManager>("GameManager");
+		Ui<BottomPanel>("BottomPanel").m_activeBoostList = new List<ActiveBoost>();
+		BoostInfo boost = m_client.m_boosts.GetBoostInfo((short)BoostData.Type.StandardOfCoin);
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestBoostBuy(r, boost.m_boostData.m_boost)));
+		Assert.Equal(1, boost.m_boostCount);
+		Assert.Equal(10000 - boost.m_boostData.m_coinCost, m_client.m_playerInfo.m_coin);
+		BoostManager.Instance.UseBoost(BoostData.UseType.Shop);
+		Assert.True(EngineHost.RunUntil(() => run.m_takePersentCoin > 0, 10));
+		Assert.Equal(0, boost.m_boostCount);
+	}
+
+	[Fact]
+	public void PurchaseShortOfCoinIsRefused()
+	{
+		Login(a => { a.m_playerInfo.m_coin = 100; a.m_characters.GetCharInfo(2).Open(true); });
+
+		Assert.Equal(NetErrorDefine.NotEnoughCoin, Request(r => m_client.RequestCharacterBuy(r, 2)));
+		Assert.False(m_client.m_characters.GetCharInfo(2).m_activate);
+		Assert.Equal(100, m_client.m_playerInfo.m_coin);
+	}
+
+	[Fact]
+	public void UpgradeAtItsCapIsRefused()
+	{
+		Login(a => a.m_playerInfo.m_staminaLevel = 20);
+		long coin = m_client.m_playerInfo.m_coin;
+
+		Assert.Equal(NetErrorDefine.MaxLevel, Request(r => m_client.RequestStaminaLevelUp(r)));
+		Assert.Equal(20, m_client.m_playerInfo.m_staminaLevel);
+		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using Server;
+using VallaDor;
+using Xunit;
+
+public class PacketTests
+{
+	// Seals a packet as NetClient.Send does and frames it as NetClient.ReceiveCallback does.
+	static ReceivePacket Transfer(SendPacket sent, Action<byte[]> tamper = null)
+	{
+		sent.WriteHeaderWithEncrypt();
+		byte[] wire = new byte[sent.GetBufferSize()];
+		Array.Copy(sent.GetBuffer(), wire, wire.Length);
+		tamper?.Invoke(wire);
+		ReceivePacket received = ReceivePacket.Create();
+		received.Init();
+		received.SetBuffer(wire, 0, BitConverter.ToUInt16(wire, 0));
+		received.ReadHeaderWithDecrypt();
+		return received;
+	}
+
+	[Fact]
+	public void EveryKindOfValueComesBackThroughCipherAndChecksum()
+	{
+		DateTime when = new DateTime(2014, 5, 6, 7, 8, 9);
+		Guid guid = Guid.NewGuid();
+		ScheduleDateTime schedule = new ScheduleDateTime();
+		schedule.m_type = ScheduleDateTime.Type.Weekly;
+		schedule.m_start = when;
+		schedule.m_end = when.AddHours(3);
+		MissionData mission = new MissionData();
+		mission.SetInfo(136, MissionData.Type.Once, "튜토리얼", "desc", true, -1, MissionData.Condition.TUTORIAL_ALL, 1, new PresentInfo(PresentInfo.Type.Cash, 0, 5), schedule, -1, false);
+		InviteEventData invites = new InviteEventData();
+		invites.Insert(Guid.Empty, "a");
+		invites.Insert(Guid.Empty, "b");
+
+		SendPacket sent = SendPacket.Create();
+		sent.SetID((ushort)GameClientProtocol.MISSION_INFO);
+		sent.Write((byte)200); sent.Write((short)-3); sent.Write(123456); sent.Write(-9876543210L);
+		sent.Write(1.5f); sent.Write(2.25); sent.Write(true); sent.Write("하트 heart"); sent.Write((string)null);
+		sent.Write(guid); sent.Write(when); sent.Write(mission); sent.Write(invites);
+
+		ReceivePacket got = Transfer(sent);
+		Assert.Equal((ushort)GameClientProtocol.MISSION_INFO, got.GetID());
+		Assert.Equal(200, got.ReadByte()); Assert.Equal(-3, got.ReadInt16()); Assert.Equal(123456, got.ReadInt32());
+		Assert.Equal(-9876543210L, got.ReadInt64()); Assert.Equal(1.5f, got.ReadFloat()); Assert.Equal(2.25, got.ReadDouble());
+		Assert.True(got.ReadBoolean()); Assert.Equal("하트 heart", got.ReadString()); Assert.Equal("", got.ReadString());
+		Assert.Equal(guid, got.ReadGuid()); Assert.Equal(when, got.ReadDateTime());
+		MissionData gotMission = new MissionData();
+		got.Read(gotMission);
+		Assert.Equal(136, gotMission.m_id);
+		Assert.Equal("튜토리얼", gotMission.m_name);
+		Assert.Equal(PresentInfo.Type.Cash, gotMission.m_presentInfo.m_type);
+		Assert.Equal(5, gotMission.m_presentInfo.m_count);
+		Assert.Equal(ScheduleDateTime.Type.Weekly, gotMission.m_schedule.m_type);
+		Assert.Equal(TimeSpan.FromHours(2), gotMission.m_schedule.RemainDateTime(when.AddDays(7).AddHours(1)));
+		InviteEventData gotInvites = new InviteEventData();
+		got.Read(gotInvites);
+		Assert.Equal(new[] { "a", "b" }, gotInvites.m_inviteList);
+	}
+
+	[Fact]
+	public void TamperedPacketIsRefused()
+	{
+		SendPacket sent = SendPacket.Create();
+		sent.SetID((ushort)GameClientProtocol.CHECK_ALIVE);
+		sent.Write((short)7);	// 10 bytes in all, no padding
+		Assert.Throws<InvalidPacketException>(() => Transfer(sent, wire => wire[9] ^= 0x01));
+	}
+}
