@@ -16,8 +16,6 @@ public class OptionToggle : MonoBehaviour
     public bool m_isOn
     {
         get;
-        // Only ChangeValue updates m_isOn; SetValue changes the visuals alone, so calling SetValue
-        // by itself leaves m_isOn unchanged.
         private set;
     }
 
@@ -42,6 +40,7 @@ public class OptionToggle : MonoBehaviour
     //값 수정
     public void SetValue(bool isOn)
     {
+        m_isOn = isOn;
         //처리
         if (isOn)
         {

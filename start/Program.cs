@@ -27,20 +27,31 @@ public static class GameStart
 	}
 
 	// Loads scene 0 and runs frames; the guest login button is pressed, as a touch would, once it shows.
+	// What the screen would show, the scene and the login message, goes to the log. A dialog that waits
+	// for the player (the game's own failure messages) is logged and ends the run: the start plays no further.
 	public static bool Run(double timeoutSeconds)
 	{
 		bool pressed = false;
+		string scene = null, message = null;
 		Application.LoadLevel(0);
 		return EngineHost.RunUntil(() =>
 		{
+			if (scene != Application.loadedLevelName) Debug.Log("Start: scene " + (scene = Application.loadedLevelName));
+			if (LogInPanel.Instance != null && LogInPanel.Instance.m_messageLabel.text != message) Debug.Log("Start: the login message shows " + (message = LogInPanel.Instance.m_messageLabel.text));
 			if (!pressed && LogInPanel.Instance != null && LogInPanel.Instance.m_guestLogInButton.activeInHierarchy)
 			{
 				pressed = true;
 				Debug.Log("Start: pressing the guest login button");
 				LogInPanel.Instance.m_guestLogInButton.SendMessage("OnClick");
 			}
+			PopupDialogManager popups = UnityEngine.Object.FindObjectOfType(typeof(PopupDialogManager)) as PopupDialogManager;
+			if (popups != null && popups.m_modalDialogs != null && popups.m_modalDialogs.Count > 0)
+			{
+				Debug.Log("Start: a dialog shows " + popups.m_modalDialogs.First.Value.m_info);
+				return true;
+			}
 			return Application.loadedLevelName == "Lobby";
-		}, timeoutSeconds);
+		}, timeoutSeconds) && Application.loadedLevelName == "Lobby";
 	}
 
 	static GameObject Child(GameObject parent, string name, bool active)

@@ -23,15 +23,18 @@ public class ItemJobTests
 		m_client = ApplicationManager.Instance.m_gameNetClient;
 	}
 
-	// Logs in as a new signed-in player whose account the server holds as `setup` leaves it.
+	// Logs in (as a new signed-in player whose account the server holds as `setup` leaves it) up to
+	// the Lobby scene.
 	void Login(Action<Account> setup)
 	{
 		string id = Guid.NewGuid().ToString("N");
 		setup(Account.Login(id, string.Empty));
 		WeiboManager.Instance.isHaveWeiboUserData = true;
 		WeiboManager.Instance.m_id = id;
+		// The Login scene's panel, which goes on to the Lobby once the account is in.
+		Ui<LogInPanel>("LogInPanel");
 		m_client.ConnectAll();
-		Assert.True(EngineHost.RunUntil(() => m_client.m_state == GameNetClient.State.COMPLETE, 20));
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Lobby", 20));
 	}
 
 	// Runs frames until the reply's handler has run; the result it read.
