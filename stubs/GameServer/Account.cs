@@ -36,6 +36,7 @@ public partial class Account
 		m_playerInfo.SetInfo(nickname, 1, 0, 5000, 5, 10, 0, 0, 0, 0, -1, 0, 1, 1, 1, string.Empty, 0, -1, ServerData.GetTime(), 0, 0, true, false, ServerData.GetTime());
 		m_characters.GetCharInfo(0).Open(true);
 		m_characters.GetCharInfo(0).Activate();
+		m_playerInfo.SetFriendDeleteRemainCount(1);
 		m_missions.GetMissionInfo(136).SetInfo(1, ServerData.GetTime());
 	}
 

@@ -16,7 +16,8 @@ static class Tables
 		for (short i = 0; i <= 12; ++i)
 		{
 			CharacterData character = new CharacterData(i);
-			character.SetInfo("Character " + i, string.Empty, true, 0, 10000 * i, 0, 0, false, Display.DisplayType.None);
+			// Character 12 is the trial (event) character.
+			character.SetInfo("Character " + i, string.Empty, true, 20 * i, 10000 * i, 0, 0, i == 12, Display.DisplayType.None);
 			data.m_charactersData.m_characterDataList.Add(i, character);
 		}
 		for (short i = 0; i <= 20; ++i)
@@ -29,10 +30,11 @@ static class Tables
 			jewelry.SetInfo("Jewelry " + i, string.Empty, (byte)(1 + i / 5), true, false, DateTime.MinValue, 0, Display.DisplayType.None);
 			data.m_jewelrysData.m_jewelryDataMap.Add(i, jewelry);
 		}
-		for (short i = 0; i <= 5; ++i)
+		// Boosts 0-5 are bought in the lobby; 100 (the relay runner) and 101 are used in the run.
+		foreach (short i in new short[] { 0, 1, 2, 3, 4, 5, 100, 101 })
 		{
 			BoostData boost = new BoostData(i);
-			boost.SetInfo(BoostData.UseType.Shop, "Boost " + i, string.Empty, PresentInfo.Type.Coin, 1000 * (i + 1), Display.DisplayType.None);
+			boost.SetInfo(i < 100 ? BoostData.UseType.Shop : BoostData.UseType.InGame, "Boost " + i, string.Empty, PresentInfo.Type.Coin, 1000 * (i % 100 + 1), Display.DisplayType.None);
 			data.m_boostsData.m_boostDataList.Add(i, boost);
 		}
 
@@ -81,7 +83,8 @@ static class Tables
 		ServerData.Instance.m_missionsData.m_missionDataMap.Add(id, mission);
 	}
 
-	// Attendance rewards: 3 weeks of 7 days, coins rising by the day. AttendReward keeps its table
+	// Attendance rewards: 3 weeks of 7 days, coins rising by the day; day d (1-7) takes entry d (the
+	// calendar and Day7Item read [date] and [7]), so a week holds 8. AttendReward keeps its table
 	// private with no way to fill it, so its layout (i32 weeks, then i32 days and the presents) is
 	// written here.
 	public static void WriteAttendReward(SendPacket packet)
@@ -89,8 +92,8 @@ static class Tables
 		packet.Write(Attend.m_attendWeekCount);
 		for (int week = 0; week < Attend.m_attendWeekCount; ++week)
 		{
-			packet.Write(Attend.m_attendWeekDayCount);
-			for (int day = 0; day < Attend.m_attendWeekDayCount; ++day)
+			packet.Write(Attend.m_attendWeekDayCount + 1);
+			for (int day = 0; day <= Attend.m_attendWeekDayCount; ++day)
 				packet.Write(AttendReward(week, day));
 		}
 	}

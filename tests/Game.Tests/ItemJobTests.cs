@@ -2,6 +2,7 @@ extern alias GameServer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -34,7 +35,8 @@ public class ItemJobTests
 		// The Login scene's panel, which goes on to the Lobby once the account is in.
 		Ui<LogInPanel>("LogInPanel");
 		m_client.ConnectAll();
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Lobby", 20));
+		FieldInfo connecting = typeof(GameNetClient).GetField("m_isTryAsyncConnect", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Lobby" && !(bool)connecting.GetValue(m_client), 20));
 	}
 
 	// Runs frames until the reply's handler has run; the result it read.
@@ -135,6 +137,7 @@ public class ItemJobTests
 		JewelryInfo jewel = jewelrys.m_jewelryMap.Values.Single(j => j.m_activate && j.m_level == 1);
 		short id = jewel.m_jewelryData.m_jewelry;
 		long coin = 30000 - JewelrysData.GetGambleCoinCost() - jewel.GetCoinForLevelUp() - jewelrys.GetJewelryInfo(0).GetCoinForMix();
+		int cash = 100 - jewelrys.m_jewelrySlot.GetIncreaseSlotCost();
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryLevelUp(r, id)));
 		Assert.Equal(2, jewel.m_level);
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelrySlotEquip(r, 0, id)));
@@ -144,7 +147,7 @@ public class ItemJobTests
 		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelrySlotBuy(r, made)));
 		Assert.Equal(new short[] { id, made, -1 }, jewelrys.m_jewelrySlot.m_jewelrySlot);
-		Assert.Equal(100 - 49, m_client.m_playerInfo.m_cash);
+		Assert.Equal(cash, m_client.m_playerInfo.m_cash);
 	}
 
 	[Fact]
@@ -173,7 +176,7 @@ public class ItemJobTests
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestBoostBuy(r, boost.m_boostData.m_boost)));
 		Assert.Equal(1, boost.m_boostCount);
 		Assert.Equal(10000 - boost.m_boostData.m_coinCost, m_client.m_playerInfo.m_coin);
-		BoostManager.Instance.UseBoost(BoostData.UseType.Shop);
+		BoostManager.Instance.UseBoost(BoostData.UseType.Shop); // as GameManager.UseShopBoost at the run's start
 		Assert.True(EngineHost.RunUntil(() => run.m_takePersentCoin > 0, 10));
 		Assert.Equal(0, boost.m_boostCount);
 	}

@@ -17,22 +17,11 @@ public class LoginTests
 		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
 	}
 
-	// The Login scene as the engine would build it: the panel and the objects its fields name.
-	static LogInPanel LoadLoginScene()
+	// The Login scene as the start registers it: the panel and the objects its fields name.
+	static void LoadLoginScene()
 	{
-		LogInPanel panel = null;
-		EngineHost.RegisterScene(1, "Login", () =>
-		{
-			panel = new GameObject("LogInPanel").AddComponent<LogInPanel>();
-			panel.m_agreement = new GameObject("Agreement");
-			panel.m_logInButton = new GameObject("LogInButton");
-			panel.m_guestLogInButton = new GameObject("GuestLogInButton");
-			panel.m_messageLabel = new GameObject("Message").AddComponent<UILabel>();
-			panel.m_clientVersion = "1.0.0";
-			panel.m_connectServer = LogInPanel.ConnectServer.TEST;
-		});
+		GameStart.RegisterScenes();
 		Application.LoadLevel(1);
-		return panel;
 	}
 
 	[Fact]

@@ -14,47 +14,44 @@ using Account = GameServer::Account;
 [Collection("Server")]
 public class RunJobTests
 {
-	readonly Account m_account;
-
 	public RunJobTests(ServerFixture server)
 	{
 		EngineHost.Reset();
 		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
-		// The run names the selected pet, so the account owns pet 0 and has it selected.
-		m_account = Account.Login(SystemInfo.deviceUniqueIdentifier, string.Empty);
-		m_account.m_pets.GetPetInfo(0).Activate();
-		m_account.m_playerInfo.m_pet = 0;
 	}
 
-	static GameNetClient Login()
+	// A player with pet 0 selected (a run names the selected pet) and a treasure map.
+	static void WithPet(Account a)
 	{
-		GameNetClient client = ApplicationManager.Instance.m_gameNetClient;
-		client.ConnectAll();
-		Assert.True(EngineHost.RunUntil(() => client.m_state == GameNetClient.State.COMPLETE, 20));
-		return client;
+		a.m_pets.GetPetInfo(0).Activate();
+		a.m_playerInfo.m_pet = 0;
+		a.m_boosts.GetBoostInfo(3).SetInfo(1);
 	}
 
-	// The GamePlay scene's GameManager at the point a run is under way (its Awake builds the run's
-	// scene, so it stays on an inactive object), with the score and coin taken so far.
+	// The GamePlay scene's GameManager with a run under way (its Awake builds the run's scene, so
+	// it stays on an inactive object), the score and coin taken so far.
 	static GameManager RunUnderWay(long score, long coin)
 	{
-		GameObject scene = new GameObject("GameManager");
-		scene.SetActive(false);
-		GameManager run = scene.AddComponent<GameManager>();
+		GameManager run = Inactive("GameManager").AddComponent<GameManager>();
 		run.ResetGamePlayTime();
 		run.m_gameScore += score;
 		run.m_gameCoin += coin;
-		run.m_gameDistance = 12300;
 		return run;
+	}
+
+	static GameObject Inactive(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
 	}
 
 	[Fact]
 	public void RunStartedAndFinishedSpendsAHeartAndCreditsTheResult()
 	{
-		GameNetClient client = Login();
+		Account account = ServerCollection.Login(WithPet);
+		GameNetClient client = ApplicationManager.Instance.m_gameNetClient;
 		Server.PlayerInfo player = client.m_playerInfo;
-		int hearts = player.m_heart;
-		int level = player.m_level;
 		long coin = player.m_coin;
 		Server.NetErrorDefine started = Server.NetErrorDefine.Unknown;
 
@@ -62,88 +59,87 @@ public class RunJobTests
 		client.RequestGameStart(new GameNetClient.RequestInfo(r => started = r, true, true), 0, 0);
 		Assert.True(EngineHost.RunUntil(() => started != Server.NetErrorDefine.Unknown, 10));
 		Assert.Equal(Server.NetErrorDefine.Success, started);
-		Assert.Equal(hearts - 1, player.m_heart);
+		Assert.Equal(4, player.m_heart);
+		Assert.Equal(0, client.m_boosts.GetBoostInfo(3).m_boostCount);
+		Assert.Equal(1, PlayerPrefs.GetInt("USE_MAP_BOOST"));
 
-		// GameManager.SaveGameData, then GameResultManager.OnEnable: exactly the experience the
-		// next level needs.
-		long toNextLevel = Server.ServerData.Instance.m_userLevelCalculator.GetExperienceFromLevel(level + 1) - player.m_experience;
-		ApplicationManager.Instance.m_playerInfoEx.SetTakeStatus(123, 4567, 89, toNextLevel, false);
+		// GameManager.SaveGameData, then GameResultManager.OnEnable: the experience level 2 needs.
+		long experience = Server.ServerData.Instance.m_userLevelCalculator.GetExperienceFromLevel(2);
+		ApplicationManager.Instance.m_playerInfoEx.SetTakeStatus(123, 4567, 89, experience, false);
 		bool resulted = false;
 		ApplicationManager.Instance.m_playerInfoEx.SendResult(r => resulted = true);
 		Assert.True(EngineHost.RunUntil(() => resulted, 10));
-		Assert.Equal(level + 1, player.m_level);
+		Assert.Equal(2, player.m_level);
 		Assert.Equal(coin + 89, player.m_coin);
-		Assert.True(player.m_weekGamePoint >= 4567);
+		Assert.Equal(4567, player.m_bestGamePoint);
 		Assert.Equal(5, player.m_heart);
 
 		// Gamble.OnOpenTreasure: three boxes come back, the chosen one is credited.
 		client.RequestGameResultPresent(0);
 		Assert.True(EngineHost.RunUntil(() => client.m_receivedPresentInfo, 10));
-		Assert.Equal(coin + 89 + client.m_presentInfo[0].GetCoin(), m_account.m_playerInfo.m_coin);
+		Assert.Equal(coin + 89 + client.m_presentInfo[0].GetCoin(), account.m_playerInfo.m_coin);
 	}
 
 	[Fact]
-	public void UnfinishedRunFoundAtLoginIsResulted()
+	public void RunPausedIsFoundUnfinishedAtTheNextLoginAndResulted()
 	{
-		GameNetClient client = Login();
-		long coin = client.m_playerInfo.m_coin;
+		Account account = ServerCollection.Login(WithPet);
+		long coin = account.m_playerInfo.m_coin;
 		RunUnderWay(1000, 250).OnPause();
-		Assert.True(SpinWait.SpinUntil(() => m_account.m_unfinished, 5000));
+		Assert.True(SpinWait.SpinUntil(() => account.m_unfinished, 5000));
 
-		// The app is started again.
+		// The app starts again; the GameResult scene holds the result panels.
 		EngineHost.Reset();
 		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
-		GameResultManager result = null;
+		GameObject resultPanel = null;
 		EngineHost.RegisterScene(4, "GameResult", () =>
 		{
-			GameObject ranking = new GameObject("GameRanking");
-			ranking.SetActive(false);
+			GameObject ranking = Inactive("GameRanking");
 			ranking.AddComponent<GameRanking>();
-			GameObject panels = new GameObject("GameResultManager");
-			panels.SetActive(false);
-			result = panels.AddComponent<GameResultManager>();
-			result.m_gameResultPanel = new GameObject("GameResult");
-			result.m_gameLevelUpPanel = new GameObject("LevelUp");
+			GameObject scene = Inactive("GameResultManager");
+			GameResultManager result = scene.AddComponent<GameResultManager>();
+			result.m_gameResultPanel = resultPanel = Inactive("GameResult");
+			result.m_gameLevelUpPanel = Inactive("LevelUp");
 			result.m_gameRankingPanel = ranking;
-			panels.SetActive(true);
+			scene.SetActive(true);
 		});
-		client = Login();
-		ModalDialogInfo unfinished = PopupDialogManager.Instance.m_modalDialogs.Last();
+		ServerCollection.Login(null, account.m_playerInfo.m_id);
 		Assert.Equal(250, ApplicationManager.Instance.m_playerInfoEx.m_takeCoin);
 
-		unfinished.m_yesFunction();
-		Assert.True(EngineHost.RunUntil(() => result != null && result.m_gameResultPanel.activeSelf, 10));
-		Assert.Equal(coin + 250, client.m_playerInfo.m_coin);
-		Assert.False(m_account.m_unfinished);
+		// The dialog's OK.
+		PopupDialogManager.Instance.m_modalDialogs.Last().m_yesFunction();
+		Assert.True(EngineHost.RunUntil(() => resultPanel != null && resultPanel.activeSelf, 10));
+		Assert.Equal(coin + 250, ApplicationManager.Instance.m_gameNetClient.m_playerInfo.m_coin);
+		Assert.False(account.m_unfinished);
 	}
 
 	[Fact]
-	public void TamperedScoreIsReportedAndSavedAsZero()
+	public void TamperedScoreIsReportedAndTheRunSavedAsZero()
 	{
-		Login();
+		Account account = ServerCollection.Login(WithPet);
 		GameManager run = RunUnderWay(1000, 250);
 		run.m_gameScore.SetValue(99999999);
 		run.OnPause();
 
-		Assert.True(SpinWait.SpinUntil(() => m_account.m_unfinished && m_account.m_hackingLogs.Count > 0, 5000));
-		Assert.Equal(0, m_account.m_unfinishedPoint);
-		Assert.Equal(0, m_account.m_unfinishedCoin);
+		Assert.True(SpinWait.SpinUntil(() => account.m_unfinished && account.m_hackingLogs.Count == 1, 5000));
+		Assert.Equal(0, account.m_unfinishedPoint);
+		Assert.Equal(0, account.m_unfinishedCoin);
 		Assert.True(EngineHost.IsQuitting);
 	}
 
 	[Fact]
 	public void StageWrittenByStagesInfoReadsBack()
 	{
-		// A stage prefab with two map tiles as the stage editor made them: a ground board and a
-		// coin, the second tile 1620 further on.
+		// A stage prefab (not in the scene, so inactive) with two map tiles as the stage editor
+		// made them: a ground board and a gold coin, the second tile 1620 further on.
 		tk2dSpriteAnimation stage0 = new GameObject("Stage0ObjectAnimation").AddComponent<tk2dSpriteAnimation>();
 		stage0.clips = new[] { new tk2dSpriteAnimationClip { name = "ground_center" } };
 		tk2dSpriteAnimation coins = new GameObject("CoinAnimation").AddComponent<tk2dSpriteAnimation>();
 		coins.clips = new[] { new tk2dSpriteAnimationClip { name = "silver" }, new tk2dSpriteAnimationClip { name = "gold" } };
-		GameObject prefab = new GameObject("Stage1_1");
+		GameObject prefab = Inactive("Stage1_1");
 		StageMap map = prefab.AddComponent<StageMap>();
-		map.m_mapTileList.Add(MapTile("ground_center", "Ground", stage0, 0, new Vector3(500, 90, 0)));
-		map.m_mapTileList.Add(MapTile("Coin", "Coin", coins, 1, new Vector3(100, 180, 0)));
+		map.m_mapTileList.Add(MapTile(prefab, "ground_center", "Ground", stage0, 0, new Vector3(500, 90, 0)));
+		map.m_mapTileList.Add(MapTile(prefab, "Coin", "Coin", coins, 1, new Vector3(100, 180, 0)));
 
 		StagesInfo written = new StagesInfo();
 		written.Convert(new[] { prefab });
@@ -153,6 +149,7 @@ public class RunJobTests
 		written.Save(file);
 		StagesInfo read = new StagesInfo();
 		read.Load("Map/TestStage");
+		File.Delete(file);
 
 		StageObjectsInfo stage = read.GetStage(0);
 		Assert.Equal("Stage1_1", stage.m_name);
@@ -167,9 +164,10 @@ public class RunJobTests
 		Assert.Equal("CoinAnimation".GetHashCode(), coin.m_animationNameHash);
 	}
 
-	static GameObject MapTile(string name, string tag, tk2dSpriteAnimation library, int clip, Vector3 position)
+	static GameObject MapTile(GameObject prefab, string name, string tag, tk2dSpriteAnimation library, int clip, Vector3 position)
 	{
 		GameObject tile = new GameObject(name);
+		tile.transform.parent = prefab.transform;
 		tile.tag = tag;
 		tile.transform.position = position;
 		tk2dAnimatedSprite sprite = tile.AddComponent<tk2dAnimatedSprite>();

@@ -1,12 +1,33 @@
 extern alias GameServer;
 using System;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 // Tests that use the stand-in server's fixed ports (20000, 20002, 82) belong to this collection.
 [CollectionDefinition("Server", DisableParallelization = true)]
 public class ServerCollection : ICollectionFixture<ServerFixture>
 {
+	// Logs in as the Login scene's panel does (GameNetClient.ConnectAll), as a signed-in player (a
+	// new one unless an id is given) whose account the server holds as `setup` leaves it, and runs
+	// until the login has gone on to the Lobby or stopped at a dialog, with requests open.
+	public static GameServer::Account Login(Action<GameServer::Account> setup = null, string id = null)
+	{
+		id = id ?? Guid.NewGuid().ToString("N");
+		GameServer::Account account = GameServer::Account.Login(id, string.Empty);
+		if (setup != null) setup(account);
+		WeiboManager.Instance.isHaveWeiboUserData = true;
+		WeiboManager.Instance.m_id = id;
+		GameObject panel = new GameObject("LogInPanel");
+		panel.SetActive(false);
+		panel.AddComponent<LogInPanel>();
+		GameNetClient client = ApplicationManager.Instance.m_gameNetClient;
+		client.ConnectAll();
+		FieldInfo connecting = typeof(GameNetClient).GetField("m_isTryAsyncConnect", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True(EngineHost.RunUntil(() => (Application.loadedLevelName == "Lobby" || PopupDialogManager.Instance.m_modalDialogs.Count > 0) && !(bool)connecting.GetValue(client), 20));
+		return account;
+	}
 }
 
 /// <summary>

@@ -1,0 +1,190 @@
+extern alias GameServer;
+using System;
+using System.Linq;
+using Server;
+using UnityEngine;
+using Xunit;
+using Account = GameServer::Account;
+using ServerMail = GameServer::Server.MailInfo;
+using ServerPresent = GameServer::Server.PresentInfo;
+
+/// <summary>
+/// The lobby's social and economy jobs (attendance, missions, friends, mail, shop, gift draw, board,
+/// hearts): the GameNetClient request each dialog makes, the stand-in's reply, the client's handler
+/// and its account after it.
+/// </summary>
+[Collection("Server")]
+public class SocialJobTests
+{
+	readonly GameNetClient m_client;
+
+	public SocialJobTests(ServerFixture server)
+	{
+		EngineHost.Reset();
+		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
+		m_client = ApplicationManager.Instance.m_gameNetClient;
+	}
+
+	// Logs in as a new signed-in player whose account the server holds as `setup` leaves it.
+	void Login(Action<Account> setup)
+	{
+		string id = Guid.NewGuid().ToString("N");
+		setup(Account.Login(id, string.Empty));
+		WeiboManager.Instance.isHaveWeiboUserData = true;
+		WeiboManager.Instance.m_id = id;
+		m_client.ConnectAll();
+		Assert.True(EngineHost.RunUntil(() => m_client.m_state == GameNetClient.State.COMPLETE, 20));
+	}
+
+	// Runs frames until the reply's handler has run; the result it read.
+	NetErrorDefine Request(Action<GameNetClient.RequestInfo> send)
+	{
+		NetErrorDefine? result = null;
+		send(new GameNetClient.RequestInfo(r => result = r, false, false));
+		Assert.True(EngineHost.RunUntil(() => result != null, 10));
+		return result.Value;
+	}
+
+	// The engine's part for a lobby object a handler looks up by name: an inactive child of "UI Root".
+	static GameObject Ui(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.parent = (GameObject.Find("UI Root") ?? new GameObject("UI Root")).transform;
+		return go;
+	}
+
+	[Fact]
+	public void AttendanceCountsTheDayAndItsRewardIsReadFromTheMailbox()
+	{
+		Login(a => { });
+		long coin = m_client.m_playerInfo.m_coin;
+
+		m_client.RequestAttend();
+		Assert.True(EngineHost.RunUntil(() => m_client.m_attend.AttendCount == 1, 10));
+		Assert.False(m_client.m_attend.IsAttendPossible);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestMailInfo(r)));
+		MailInfo mail = Assert.Single(m_client.m_mails.m_mailList);
+		Assert.Equal(m_client.m_attend.AttendReward[1].m_count, mail.m_presentInfo.GetCoin());
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestReadMail(r, mail.m_guid)));
+		Assert.Empty(m_client.m_mails.m_mailList);
+		Assert.Equal(coin + mail.m_presentInfo.GetCoin(), m_client.m_playerInfo.m_coin);
+	}
+
+	[Fact]
+	public void MailReadAllOnceThenAlreadyRead()
+	{
+		Login(a => { a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Coin, 0, 300)); a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Heart, 0, 2)); });
+		PlayerInfo p = m_client.m_playerInfo;
+		long coin = p.m_coin;
+		int heart = p.m_heart;
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestReadMail(r)));
+		Assert.Equal(NetErrorDefine.AlreadyReadMail, Request(r => m_client.RequestReadMail(r)));
+		Assert.Equal(new object[] { coin + 300, heart + 2 }, new object[] { p.m_coin, p.m_heart });
+		Assert.Empty(m_client.m_mails.m_mailList);
+	}
+
+	[Fact]
+	public void ReviewMissionIsClearedAndPaid()
+	{
+		Login(a => { });
+		MissionInfo review = m_client.m_missions.GetMissionInfo(148);
+		long coin = m_client.m_playerInfo.m_coin;
+
+		m_client.RequestMissionAction(MissionData.Condition.WRITE_MARKET_REVIEW);
+		Assert.True(EngineHost.RunUntil(() => review.IsComplete(), 10));
+		Assert.Equal(coin + review.m_missionData.m_presentInfo.GetCoin(), m_client.m_playerInfo.m_coin);
+	}
+
+	[Fact]
+	public void FriendIsFoundAcceptedRankedSentAHeartAndDeleted()
+	{
+		Account bee = null;
+		Login(a => { bee = Account.Login(Guid.NewGuid().ToString("N"), "Bee"); bee.m_playerInfo.ApplyGameResult(0, 0, 300, 0, -1); a.Mail(bee, ServerMail.Type.InviteFriend, string.Empty, null); });
+		Guid guid = bee.m_playerInfo.m_guid;
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestFriendSearch(r, "Bee")));
+		Assert.Equal(guid, m_client.m_friends.m_friendSearch.m_guid);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestMailInfo(r)));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestReadMail(r, m_client.m_mails.m_mailList.First.Value.m_guid, true)));
+		FriendInfo friend = m_client.m_friends.GetFriendInfo(guid);
+		Assert.Equal(new[] { 1, 2 }, new[] { friend.m_weeklyRank, m_client.m_playerInfo.m_weeklyRank });
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestGiveHeart(r, guid)));
+		Assert.False(friend.PossibleGiveHeart());
+		Assert.Single(bee.m_mails.m_mailList, m => m.m_type == ServerMail.Type.User);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestFriendDelete(r, guid)));
+		Assert.Null(m_client.m_friends.GetFriendInfo(guid));
+		Assert.Equal(0, m_client.m_playerInfo.m_friendDeleteRemainCount);
+	}
+
+	[Fact]
+	public void UnknownUserIsNotFound()
+	{
+		Login(a => { });
+
+		Assert.Equal(NetErrorDefine.UserNotFound, Request(r => m_client.RequestFriendInsert(r, Guid.NewGuid())));
+		Assert.Equal(NetErrorDefine.UserNotFound, Request(r => m_client.RequestFriendSearch(r, "nobody")));
+		Assert.Equal(Guid.Empty, m_client.m_friends.m_friendSearch.m_guid);
+	}
+
+	[Fact]
+	public void CoinsAreBoughtWithCashUntilItRunsOut()
+	{
+		Login(a => a.m_playerInfo.m_cash = 10);
+		PlayerInfo p = m_client.m_playerInfo;
+		long coin = p.m_coin;
+		int heart = p.m_heart;
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestBuyCoin(r, 0)));
+		Assert.Equal(NetErrorDefine.NotEnoughCash, Request(r => m_client.RequestBuyHeart(r, 0)));
+		Assert.Equal(new object[] { 0, coin + 10000, heart }, new object[] { p.m_cash, p.m_coin, p.m_heart });
+	}
+
+	[Fact]
+	public void CashPurchaseTheStoreNeverPaidCreditsNothing()
+	{
+		Login(a => a.m_playerInfo.m_cash = 10);
+
+		Assert.Equal(NetErrorDefine.InvalidPurchaseInfo, Request(r => m_client.RequestBuyCash(r, 0, Guid.Empty, "kitty_payment_10", "order", "token", string.Empty, string.Empty, 0)));
+		Assert.Equal(10, m_client.m_playerInfo.m_cash);
+	}
+
+	[Fact]
+	public void GiftPointsDrawFreeThenPaid()
+	{
+		Login(a => a.m_playerInfo.m_presentPoint = 1000);
+		Ui("PointChangeDialog").AddComponent<PointChangeDialog>();
+		Ui("LastBackground");
+		Ui("LobbyMain");
+		Ui("LobbyTop");
+		Ui("GambleResultDialog").AddComponent<GambleResultDialog>();
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPresentGamble(r, 2)));
+		Assert.Equal(GambleData.GambleStatus.Wait, m_client.m_gamble.GetGambleStatus(GambleData.GambleType.PresentNormal));
+		Assert.Equal(2, m_client.m_gamble.GetGambleRemainCount(GambleData.GambleType.PresentNormal));
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPresentGamble(r, 0)));
+		Assert.Equal(0, m_client.m_playerInfo.m_presentPoint);
+	}
+
+	[Fact]
+	public void MessageIsPaidForAndShownOnTheBoard()
+	{
+		Login(a => { });
+		long coin = m_client.m_playerInfo.m_coin;
+
+		m_client.RequestRegisterDisplayBoard("Hello runners");
+		Assert.True(EngineHost.RunUntil(() => m_client.m_playerInfo.m_coin == coin - ServerData.Instance.m_displayBoard.m_registerCost, 10));
+		m_client.RequestDisplayBoardInfo();
+		Assert.True(EngineHost.RunUntil(() => m_client.m_receivedDisplayText, 10));
+		Assert.Contains(ServerData.Instance.m_displayBoard.m_displayInfoList, d => d.m_message == "Hello runners");
+	}
+
+	[Fact]
+	public void HeartsRefillOverTime()
+	{
+		Login(a => { a.m_playerInfo.m_heart = 3; a.m_playerInfo.m_lastHeartDateTime = a.m_playerInfo.m_lastHeartDateTime.AddMinutes(-31); });
+
+		Assert.True(EngineHost.RunUntil(() => m_client.m_playerInfo.m_heart == 5, 10));
+	}
+}
