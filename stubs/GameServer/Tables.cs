@@ -22,12 +22,12 @@ static class Tables
 		}
 		for (short i = 0; i <= 20; ++i)
 		{
-			// Grades 1-5, five of each and the last at the top grade.
+			// Grades 1-5, five of each and the last at the top grade, on limited sale for 30 cash.
 			PetData pet = new PetData(i);
-			pet.SetInfo(true, "Pet " + i, (byte)(1 + i / 5), false, DateTime.MinValue, 0, Display.DisplayType.None);
+			pet.SetInfo(true, "Pet " + i, (byte)(1 + i / 5), i == 20, new DateTime(2100, 1, 1), 30, Display.DisplayType.None);
 			data.m_petsData.m_petDataList.Add(i, pet);
 			JewelryData jewelry = new JewelryData(i);
-			jewelry.SetInfo("Jewelry " + i, string.Empty, (byte)(1 + i / 5), true, false, DateTime.MinValue, 0, Display.DisplayType.None);
+			jewelry.SetInfo("Jewelry " + i, string.Empty, (byte)(1 + i / 5), true, i == 20, new DateTime(2100, 1, 1), 30, Display.DisplayType.None);
 			data.m_jewelrysData.m_jewelryDataMap.Add(i, jewelry);
 		}
 		// Boosts 0-5 are bought in the lobby; 100 (the relay runner) and 101 are used in the run.

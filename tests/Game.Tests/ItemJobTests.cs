@@ -86,6 +86,17 @@ public class ItemJobTests
 		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
 	}
 
+	// Jewel 20 is on limited sale for 30 cash.
+	[Fact]
+	public void LimitedSaleJewelIsBoughtWithCash()
+	{
+		Login(a => a.m_playerInfo.m_cash = 40);
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryLimitedBuy(r, 20)));
+		Assert.True(m_client.m_jewelrys.GetJewelryInfo(20).m_activate);
+		Assert.Equal(10, m_client.m_playerInfo.m_cash);
+	}
+
 	[Fact]
 	public void NicknameIsRegistered()
 	{
