@@ -68,8 +68,17 @@ public static partial class GameServer
 		}
 	}
 
+	// A new account has had no week yet: its last week's ranking counts as seen, so the lobby's
+	// entry popups show none.
+	public static void SeenLastWeek(LastWeekRankInfo info)
+	{
+		ReceivePacket copy = Copy(w => { for (int i = 0; i < LastWeekRankInfo.m_maxRankUserCount; ++i) w.Write(Guid.Empty); w.Write(ServerData.GetTime()); w.Write(DateTime.MinValue); w.Write(0); w.Write(1); });
+		info.ReadFromPacket(copy);
+		copy.Release();
+	}
+
 	// What `write` makes, to be read back as the client reads it: how the server sets the objects
-	// that keep their fields private (Attend, GambleData).
+	// that keep their fields private (Attend, GambleData, LastWeekRankInfo).
 	static ReceivePacket Copy(Action<SendPacket> write)
 	{
 		SendPacket sent = SendPacket.Create();

@@ -1,6 +1,5 @@
 extern alias GameServer;
 using System;
-using System.Linq;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -25,17 +24,6 @@ public class SocialJobTests
 		m_client = ApplicationManager.Instance.m_gameNetClient;
 	}
 
-	// Logs in as a new signed-in player whose account the server holds as `setup` leaves it.
-	void Login(Action<Account> setup)
-	{
-		string id = Guid.NewGuid().ToString("N");
-		setup(Account.Login(id, string.Empty));
-		WeiboManager.Instance.isHaveWeiboUserData = true;
-		WeiboManager.Instance.m_id = id;
-		m_client.ConnectAll();
-		Assert.True(EngineHost.RunUntil(() => m_client.m_state == GameNetClient.State.COMPLETE, 20));
-	}
-
 	// Runs frames until the reply's handler has run; the result it read.
 	NetErrorDefine Request(Action<GameNetClient.RequestInfo> send)
 	{
@@ -57,7 +45,7 @@ public class SocialJobTests
 	[Fact]
 	public void AttendanceCountsTheDayAndItsRewardIsReadFromTheMailbox()
 	{
-		Login(a => { });
+		ServerCollection.Login(a => { });
 		long coin = m_client.m_playerInfo.m_coin;
 
 		m_client.RequestAttend();
@@ -74,7 +62,7 @@ public class SocialJobTests
 	[Fact]
 	public void MailReadAllOnceThenAlreadyRead()
 	{
-		Login(a => { a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Coin, 0, 300)); a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Heart, 0, 2)); });
+		ServerCollection.Login(a => { a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Coin, 0, 300)); a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Heart, 0, 2)); });
 		PlayerInfo p = m_client.m_playerInfo;
 		long coin = p.m_coin;
 		int heart = p.m_heart;
@@ -88,7 +76,8 @@ public class SocialJobTests
 	[Fact]
 	public void ReviewMissionIsClearedAndPaid()
 	{
-		Login(a => { });
+		ServerCollection.Login(a => { });
+		Ui("ClearMissionToast").AddComponent<ClearMissionToast>();
 		MissionInfo review = m_client.m_missions.GetMissionInfo(148);
 		long coin = m_client.m_playerInfo.m_coin;
 
@@ -101,7 +90,7 @@ public class SocialJobTests
 	public void FriendIsFoundAcceptedRankedSentAHeartAndDeleted()
 	{
 		Account bee = null;
-		Login(a => { bee = Account.Login(Guid.NewGuid().ToString("N"), "Bee"); bee.m_playerInfo.ApplyGameResult(0, 0, 300, 0, -1); a.Mail(bee, ServerMail.Type.InviteFriend, string.Empty, null); });
+		ServerCollection.Login(a => { bee = Account.Login(Guid.NewGuid().ToString("N"), "Bee"); bee.m_playerInfo.ApplyGameResult(0, 0, 300, 0, -1); a.Mail(bee, ServerMail.Type.InviteFriend, string.Empty, null); });
 		Guid guid = bee.m_playerInfo.m_guid;
 
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestFriendSearch(r, "Bee")));
@@ -121,7 +110,7 @@ public class SocialJobTests
 	[Fact]
 	public void UnknownUserIsNotFound()
 	{
-		Login(a => { });
+		ServerCollection.Login(a => { });
 
 		Assert.Equal(NetErrorDefine.UserNotFound, Request(r => m_client.RequestFriendInsert(r, Guid.NewGuid())));
 		Assert.Equal(NetErrorDefine.UserNotFound, Request(r => m_client.RequestFriendSearch(r, "nobody")));
@@ -131,7 +120,7 @@ public class SocialJobTests
 	[Fact]
 	public void CoinsAreBoughtWithCashUntilItRunsOut()
 	{
-		Login(a => a.m_playerInfo.m_cash = 10);
+		ServerCollection.Login(a => a.m_playerInfo.m_cash = 10);
 		PlayerInfo p = m_client.m_playerInfo;
 		long coin = p.m_coin;
 		int heart = p.m_heart;
@@ -144,7 +133,7 @@ public class SocialJobTests
 	[Fact]
 	public void CashPurchaseTheStoreNeverPaidCreditsNothing()
 	{
-		Login(a => a.m_playerInfo.m_cash = 10);
+		ServerCollection.Login(a => a.m_playerInfo.m_cash = 10);
 
 		Assert.Equal(NetErrorDefine.InvalidPurchaseInfo, Request(r => m_client.RequestBuyCash(r, 0, Guid.Empty, "kitty_payment_10", "order", "token", string.Empty, string.Empty, 0)));
 		Assert.Equal(10, m_client.m_playerInfo.m_cash);
@@ -153,7 +142,7 @@ public class SocialJobTests
 	[Fact]
 	public void GiftPointsDrawFreeThenPaid()
 	{
-		Login(a => a.m_playerInfo.m_presentPoint = 1000);
+		ServerCollection.Login(a => a.m_playerInfo.m_presentPoint = 1000);
 		Ui("PointChangeDialog").AddComponent<PointChangeDialog>();
 		Ui("LastBackground");
 		Ui("LobbyMain");
@@ -170,7 +159,7 @@ public class SocialJobTests
 	[Fact]
 	public void MessageIsPaidForAndShownOnTheBoard()
 	{
-		Login(a => { });
+		ServerCollection.Login(a => { });
 		long coin = m_client.m_playerInfo.m_coin;
 
 		m_client.RequestRegisterDisplayBoard("Hello runners");
@@ -183,7 +172,7 @@ public class SocialJobTests
 	[Fact]
 	public void HeartsRefillOverTime()
 	{
-		Login(a => { a.m_playerInfo.m_heart = 3; a.m_playerInfo.m_lastHeartDateTime = a.m_playerInfo.m_lastHeartDateTime.AddMinutes(-31); });
+		ServerCollection.Login(a => { a.m_playerInfo.m_heart = 3; a.m_playerInfo.m_lastHeartDateTime = a.m_playerInfo.m_lastHeartDateTime.AddMinutes(-31); });
 
 		Assert.True(EngineHost.RunUntil(() => m_client.m_playerInfo.m_heart == 5, 10));
 	}
