@@ -44,7 +44,7 @@ static class Tables
 		AddMission(136, MissionData.Type.Once, MissionData.Condition.TUTORIAL_GAME_PLAY, 1000);
 		AddMission(146, MissionData.Type.Once, MissionData.Condition.TUTORIAL_PET_MIX, 1000);
 		AddMission(147, MissionData.Type.Once, MissionData.Condition.TUTORIAL_JEWELRY_GAMBLE, 1000);
-		AddMission(148, MissionData.Type.Once, MissionData.Condition.WRITE_MARKET_REVIEW, 1000);
+		AddMission(148, MissionData.Type.Once, MissionData.Condition.WRITE_MARKET_REVIEW, 5, PresentInfo.Type.Cash); // the review pays 5 sapphires, as the lobby asks
 		AddMission((short)MissionData.Index.Captain1, MissionData.Type.Once, MissionData.Condition.BOAST_WECHAT, 1000);
 		AddMission((short)MissionData.Index.Captain2, MissionData.Type.Once, MissionData.Condition.BOAST_WEIBO, 1000);
 
@@ -76,10 +76,10 @@ static class Tables
 		}
 	}
 
-	static void AddMission(short id, MissionData.Type type, MissionData.Condition condition, int coin)
+	static void AddMission(short id, MissionData.Type type, MissionData.Condition condition, int coin, PresentInfo.Type present = PresentInfo.Type.Coin)
 	{
 		MissionData mission = new MissionData();
-		mission.SetInfo(id, type, "Mission " + id, condition.ToString(), true, -1, condition, 1, new PresentInfo(PresentInfo.Type.Coin, 0, coin), new ScheduleDateTime(), -1, false);
+		mission.SetInfo(id, type, "Mission " + id, condition.ToString(), true, -1, condition, 1, new PresentInfo(present, 0, coin), new ScheduleDateTime(), -1, false);
 		ServerData.Instance.m_missionsData.m_missionDataMap.Add(id, mission);
 	}
 

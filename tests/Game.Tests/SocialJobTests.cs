@@ -79,11 +79,11 @@ public class SocialJobTests
 		ServerCollection.Login(a => { });
 		Ui("ClearMissionToast").AddComponent<ClearMissionToast>();
 		MissionInfo review = m_client.m_missions.GetMissionInfo(148);
-		long coin = m_client.m_playerInfo.m_coin;
+		int cash = m_client.m_playerInfo.m_cash;
 
 		m_client.RequestMissionAction(MissionData.Condition.WRITE_MARKET_REVIEW);
 		Assert.True(EngineHost.RunUntil(() => review.IsComplete(), 10));
-		Assert.Equal(coin + review.m_missionData.m_presentInfo.GetCoin(), m_client.m_playerInfo.m_coin);
+		Assert.Equal(cash + 5, m_client.m_playerInfo.m_cash);
 	}
 
 	[Fact]
