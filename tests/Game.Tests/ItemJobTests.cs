@@ -24,19 +24,10 @@ public class ItemJobTests
 		m_client = ApplicationManager.Instance.m_gameNetClient;
 	}
 
-	// Logs in (as a new signed-in player whose account the server holds as `setup` leaves it) up to
-	// the Lobby scene.
-	void Login(Action<Account> setup)
+	// Logs in as a new signed-in player whose account the server holds as `setup` leaves it.
+	static void Login(Action<Account> setup)
 	{
-		string id = Guid.NewGuid().ToString("N");
-		setup(Account.Login(id, string.Empty));
-		WeiboManager.Instance.isHaveWeiboUserData = true;
-		WeiboManager.Instance.m_id = id;
-		// The Login scene's panel, which goes on to the Lobby once the account is in.
-		Ui<LogInPanel>("LogInPanel");
-		m_client.ConnectAll();
-		FieldInfo connecting = typeof(GameNetClient).GetField("m_isTryAsyncConnect", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Lobby" && !(bool)connecting.GetValue(m_client), 20));
+		ServerCollection.Login(setup);
 	}
 
 	// Runs frames until the reply's handler has run; the result it read.
