@@ -27,9 +27,9 @@ public partial class Account
 	public readonly UserCash m_userCash = new UserCash();
 	public readonly UserBuy m_userBuy = new UserBuy();
 
-	// A new player: level 1, 5000 coins, 5 hearts, 10 cash, the first character and no pet, one
-	// friend delete, no last week to show. The game's tutorial run (mission 136) counts as played,
-	// so a login goes on to the Lobby.
+	// A new player: level 1, 5000 coins, 5 hearts, 10 cash, the first character and pet (a run
+	// always has one), one friend delete, no last week to show. The game's tutorial run (mission
+	// 136) counts as played, so a login goes on to the Lobby.
 	Account(string userID, string nickname)
 	{
 		m_playerInfo.SetGuid(Guid.NewGuid());
@@ -37,6 +37,8 @@ public partial class Account
 		m_playerInfo.SetInfo(nickname, 1, 0, 5000, 5, 10, 0, 0, 0, 0, -1, 0, 1, 1, 1, string.Empty, 0, -1, ServerData.GetTime(), 0, 0, true, false, ServerData.GetTime());
 		m_characters.GetCharInfo(0).Open(true);
 		m_characters.GetCharInfo(0).Activate();
+		m_pets.GetPetInfo(0).Activate();
+		m_playerInfo.m_pet = 0;
 		m_playerInfo.SetFriendDeleteRemainCount(1);
 		GameServer.SeenLastWeek(m_lastWeekRankInfo);
 		m_missions.GetMissionInfo(136).SetInfo(1, ServerData.GetTime());

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced, Tiled }
 
 	public UIAtlas atlas;
 	public string spriteName;

@@ -37,7 +37,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
 		public static void LoadLevel(int index) { EngineHost.Load(index, null); }
-		public static void LoadLevel(string name) { EngineHost.Load(-1, name); }
 
 		// The scene loads at the next frame once allowSceneActivation is true; until then progress
 		// stays at 0.9.

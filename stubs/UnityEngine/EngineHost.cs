@@ -117,6 +117,14 @@ namespace UnityEngine
 			Time.timeScale = 1;
 		}
 
+		// The device suspends (true) or resumes (false) the application: OnApplicationPause to each
+		// running behaviour.
+		public static void Suspend(bool paused)
+		{
+			foreach (MonoBehaviour b in s_behaviours.ToArray())
+				if (Runs(b)) Send(b, "OnApplicationPause", paused);
+		}
+
 		static bool Runs(MonoBehaviour b) { return !b.m_destroyed && b.m_enabled && b.m_awoken && b.gameObject.activeInHierarchy; }
 
 		// Destroys the objects not kept by DontDestroyOnLoad and builds the scene the host registered

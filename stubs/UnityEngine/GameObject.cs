@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { RequireReceiver }
 
 	public sealed class GameObject : Object
 	{
@@ -92,8 +92,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			List<T> list = new List<T>();
@@ -121,8 +119,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		// Messages go to every script on the object (broadcast: and on its active children) that has
-		// a method of that name; inactive objects get none.
+		// Messages go to every script on the object that has a method of that name; inactive objects
+		// get none.
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -131,13 +129,6 @@ namespace UnityEngine
 				foreach (Component c in m_components.ToArray())
 					if (c is MonoBehaviour && !c.m_destroyed) received |= EngineHost.Send(c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			bool received = false;
-			foreach (MonoBehaviour c in GetComponentsInChildren<MonoBehaviour>()) received |= EngineHost.Send(c, methodName, null);
-			if (!received) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 	}
 }

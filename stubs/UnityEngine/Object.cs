@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
-		public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		// Destroy takes effect at the end of the current frame.
 		public static void Destroy(Object obj) { if (!IsNull(obj)) EngineHost.s_pendingDestroy.Add(obj); }

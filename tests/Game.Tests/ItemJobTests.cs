@@ -50,6 +50,15 @@ public class ItemJobTests
 		return go;
 	}
 
+	// The pet dialogs a pet's change repaints.
+	static void PetDialogs()
+	{
+		Ui<PetDialog>("PetDialog").m_petPanel = Ui<PetPanel>("PetPanel");
+		PetDialog.Instance.m_petPanel.DragPanel = Ui<UIDraggablePanel2>("DragPanel");
+		Ui<PetShopDialog>("PetShopDialog").m_countLabel = Ui<UILabel>("Count");
+		Ui<PetMixDialog>("PetMixDialog");
+	}
+
 	// What a draw's result hides and shows.
 	static void GambleResultScene()
 	{
@@ -77,13 +86,16 @@ public class ItemJobTests
 		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
 	}
 
-	// Jewel 20 is on limited sale for 30 cash.
+	// Pet 20 and jewel 20 are on limited sale for 30 cash each.
 	[Fact]
-	public void LimitedSaleJewelIsBoughtWithCash()
+	public void LimitedSaleItemsAreBoughtWithCash()
 	{
-		Login(a => a.m_playerInfo.m_cash = 40);
+		Login(a => a.m_playerInfo.m_cash = 70);
+		PetDialogs();
 
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestPetLimitedBuy(r, 20)));
 		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestJewelryLimitedBuy(r, 20)));
+		Assert.True(m_client.m_pets.GetPetInfo(20).m_activate);
 		Assert.True(m_client.m_jewelrys.GetJewelryInfo(20).m_activate);
 		Assert.Equal(10, m_client.m_playerInfo.m_cash);
 	}
@@ -103,10 +115,7 @@ public class ItemJobTests
 		// Pets 0 and 1 (grade 1) at their top level, to be mixed.
 		Login(a => { a.m_playerInfo.m_coin = 20000; a.m_pets.GetPetInfo(0).SetInfo(10, true, DateTime.Now); a.m_pets.GetPetInfo(1).SetInfo(10, true, DateTime.Now); });
 		GambleResultScene();
-		Ui<PetDialog>("PetDialog").m_petPanel = Ui<PetPanel>("PetPanel");
-		PetDialog.Instance.m_petPanel.DragPanel = Ui<UIDraggablePanel2>("DragPanel");
-		Ui<PetShopDialog>("PetShopDialog").m_countLabel = Ui<UILabel>("Count");
-		Ui<PetMixDialog>("PetMixDialog");
+		PetDialogs();
 		Ui<PetInfoDialog>("PetInfoDialog");
 		Ui<PetMixResultItem>("PetMixResultItem");
 

@@ -20,11 +20,9 @@ public class RunJobTests
 		PlayerPrefs.SetString("ServerHost", "127.0.0.1");
 	}
 
-	// A player with pet 0 selected (a run names the selected pet) and a treasure map.
-	static void WithPet(Account a)
+	// A player with a treasure map.
+	static void WithTreasureMap(Account a)
 	{
-		a.m_pets.GetPetInfo(0).Activate();
-		a.m_playerInfo.m_pet = 0;
 		a.m_boosts.GetBoostInfo(3).SetInfo(1);
 	}
 
@@ -49,7 +47,7 @@ public class RunJobTests
 	[Fact]
 	public void RunStartedAndFinishedSpendsAHeartAndCreditsTheResult()
 	{
-		Account account = ServerCollection.Login(WithPet);
+		Account account = ServerCollection.Login(WithTreasureMap);
 		GameNetClient client = ApplicationManager.Instance.m_gameNetClient;
 		Server.PlayerInfo player = client.m_playerInfo;
 		long coin = player.m_coin;
@@ -83,9 +81,16 @@ public class RunJobTests
 	[Fact]
 	public void RunPausedIsFoundUnfinishedAtTheNextLoginAndResulted()
 	{
-		Account account = ServerCollection.Login(WithPet);
+		Account account = ServerCollection.Login(WithTreasureMap);
 		long coin = account.m_playerInfo.m_coin;
-		RunUnderWay(1000, 250).OnPause();
+		// The app is suspended in the GamePlay scene: the run pauses and is saved.
+		EngineHost.RegisterScene(3, "GamePlay", () => { });
+		Application.LoadLevel(3);
+		GameManager run = RunUnderWay(1000, 250);
+		run.m_pauseDialog = Inactive("PuaseDialog");
+		Inactive("TimeManager").AddComponent<TimeManager>();
+		EngineHost.Suspend(true);
+		Assert.True(run.m_pauseDialog.activeSelf);
 		Assert.True(SpinWait.SpinUntil(() => account.m_unfinished, 5000));
 
 		// The app starts again; the GameResult scene holds the result panels.
@@ -116,7 +121,7 @@ public class RunJobTests
 	[Fact]
 	public void TamperedScoreIsReportedAndTheRunSavedAsZero()
 	{
-		Account account = ServerCollection.Login(WithPet);
+		Account account = ServerCollection.Login(WithTreasureMap);
 		GameManager run = RunUnderWay(1000, 250);
 		run.m_gameScore.SetValue(99999999);
 		run.OnPause();
