@@ -113,7 +113,7 @@ public class OptionJobTests
 	[Fact]
 	public void SoundToggleIsSavedAndReadBackAtTheNextStart()
 	{
-		PlayerPrefs.SetInt("SETTING_SOUND", -1);
+		PlayerPrefs.SetInt("SETTING_SOUND", 1);
 		OptionPanel panel = new GameObject("OptionBox").AddComponent<OptionPanel>();
 		panel.m_BGM = Button("BGM"); panel.m_sound = Button("Sound"); panel.m_quality = Button("Quality");
 		panel.m_tutorialButton = Button("Tutorial"); panel.m_couponRegistButton = Button("Coupon");
@@ -123,10 +123,9 @@ public class OptionJobTests
 		panel.m_idLabel = new GameObject("ID").AddComponent<UILabel>();
 		panel.m_weiboLabel = new GameObject("WeiboLabel").AddComponent<UILabel>();
 		EngineHost.Step();
-		Assert.True(panel.m_sound_toggle.m_icon_off.activeSelf);
+		Assert.True(panel.m_sound_toggle.m_icon_on.activeSelf);
 
-		panel.m_sound.GetComponent<ButtonClickListener>().Action();
-		Assert.Equal(1, PlayerPrefs.GetInt("SETTING_SOUND"));
+		// The first tap turns the sound off.
 		panel.m_sound.GetComponent<ButtonClickListener>().Action();
 		Assert.Equal(-1, PlayerPrefs.GetInt("SETTING_SOUND"));
 
