@@ -45,23 +45,24 @@ public static partial class GameServer
 	}
 
 	// In: i32 event, PresentInfo (the kinds the community hands out: cash, coin, a pet or jewelry
-	// draw). It is credited to the account (a draw as one free draw of that type). Out: Success, the
-	// event and the present; Unknown for another kind.
+	// draw). It goes to the player's mailbox, where reading it credits it. Out: Success, the event
+	// and the present; Unknown for another kind.
 	[Handler(GameClientProtocol.EVENT_REWARD)]
 	static void OnEventReward(Session session, ReceivePacket packet)
 	{
 		int eventIndex = packet.ReadInt32();
 		PresentInfo present = new PresentInfo();
 		packet.Read(present);
-		PlayerInfo p = session.m_account.m_playerInfo;
-		NetErrorDefine result = NetErrorDefine.Success;
+		NetErrorDefine result = NetErrorDefine.Unknown;
 		switch (present.m_type)
 		{
-			case PresentInfo.Type.Cash: p.IncreaseCash(present.GetCash()); break;
-			case PresentInfo.Type.Coin: p.IncreaseCoin(present.GetCoin()); break;
-			case PresentInfo.Type.PetGamble: p.SetPetGambleCount(present.m_subType, p.m_petGambleCount[present.m_subType] + 1); break;
-			case PresentInfo.Type.JewelryGamble: p.SetJewelryGambleCount(present.m_subType, p.m_jewelryGambleCount[present.m_subType] + 1); break;
-			default: result = NetErrorDefine.Unknown; break;
+			case PresentInfo.Type.Cash:
+			case PresentInfo.Type.Coin:
+			case PresentInfo.Type.PetGamble:
+			case PresentInfo.Type.JewelryGamble:
+				session.m_account.Mail(null, MailInfo.Type.System, "Event reward", present);
+				result = NetErrorDefine.Success;
+				break;
 		}
 		SendPacket reply = Create(GameClientProtocol.EVENT_REWARD);
 		reply.Write((byte)result);

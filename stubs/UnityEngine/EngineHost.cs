@@ -36,8 +36,8 @@ namespace UnityEngine
 			s_scenes[buildIndex] = new KeyValuePair<string, Action>(name, build);
 		}
 
-		// One frame: Start (once), FixedUpdate, Update, due invokes, coroutines, LateUpdate, end-of-frame
-		// coroutines, then the objects destroyed during the frame go.
+		// One frame: Start (once), FixedUpdate, Update, due invokes, coroutines, LateUpdate, OnGUI,
+		// end-of-frame coroutines, then the objects destroyed during the frame go.
 		public static void Step()
 		{
 			double wait = s_lastFrame + 1.0 / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60) - Now;
@@ -78,6 +78,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine c in s_coroutines.ToArray()) if (!c.m_done && !c.AtEndOfFrame && c.Ready) c.Advance();
 			foreach (MonoBehaviour b in live) if (Runs(b) && b.m_started) Call(b, "LateUpdate", null);
+			foreach (MonoBehaviour b in live) if (Runs(b) && b.m_started) Call(b, "OnGUI", null);
 			foreach (Coroutine c in s_coroutines.ToArray()) if (!c.m_done && c.AtEndOfFrame) c.Advance();
 
 			while (s_pendingDestroy.Count > 0)

@@ -131,6 +131,29 @@ public class ItemJobTests
 		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
 	}
 
+	// The pet list (PetPanel through UIDraggablePanel2) shows the selected pet, then the other owned
+	// ones: pets 0, 1, 2. A tap on a row's own button selects that row's pet, and the list is redrawn.
+	[Fact]
+	public void PetListRowTapSelectsItsOwnPet()
+	{
+		Login(a => { a.m_pets.GetPetInfo(1).Activate(); a.m_pets.GetPetInfo(2).Activate(); });
+		PetDialogs();
+		PetDialog.Instance.m_atlasList = new List<UIAtlas> { Ui<UIAtlas>("Atlas") };
+		PetPanel panel = PetDialog.Instance.m_petPanel;
+		panel.Grid = panel.DragPanel.Grid = Ui<UIGrid>("Grid");
+		panel.DragPanel.TemplatePrefab = Prefab.Make<PetItem>("PetItem");
+		panel.DragPanel.TemplatePrefab.transform.Find("m_bottomButton").gameObject.AddComponent<ButtonClickListener>();
+		panel.Grid.gameObject.SetActive(true);
+		panel.gameObject.SetActive(true);
+
+		foreach (int row in new[] { 2, 1 })
+		{
+			EngineHost.Step();
+			panel.DragPanel.List[row].Target.transform.Find("m_bottomButton").gameObject.SendMessage("OnClick");
+			Assert.Equal(row == 2 ? 2 : 0, m_client.m_playerInfo.m_pet);
+		}
+	}
+
 	[Fact]
 	public void JewelIsDrawnLevelledUpEquippedMixedAndSlotted()
 	{

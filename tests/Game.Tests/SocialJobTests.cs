@@ -42,6 +42,25 @@ public class SocialJobTests
 		return go;
 	}
 
+	// A community reward, sent as the KTPlay SDK's native side sends it, goes through the game's
+	// KTPlayManager (EVENT_REWARD, then MAIL_INFO) to the mailbox; reading the mail credits it.
+	[Fact]
+	public void KTPlayRewardArrivesInTheMailbox()
+	{
+		ServerCollection.Login(a => { });
+		long coin = m_client.m_playerInfo.m_coin;
+		KTPlayManager manager = KTPlayManager.Instance;
+		EngineHost.Step(); // its Start sets the SDK's callbacks
+
+		KTPlay.ReceiveNativeMessage("{\"event\":\"DidDispatchReward\",\"rewards\":[{\"name\":\"Coins\",\"typeId\":\"coin\",\"value\":300}]}");
+		Assert.True(EngineHost.RunUntil(() => m_client.m_mails.m_mailList.Count == 1, 10));
+		MailInfo mail = m_client.m_mails.m_mailList.First.Value;
+		Assert.Equal(300, mail.m_presentInfo.GetCoin());
+		Assert.Equal(coin, m_client.m_playerInfo.m_coin);
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestReadMail(r, mail.m_guid)));
+		Assert.Equal(coin + 300, m_client.m_playerInfo.m_coin);
+	}
+
 	[Fact]
 	public void AttendanceCountsTheDayAndItsRewardIsReadFromTheMailbox()
 	{
