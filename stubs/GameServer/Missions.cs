@@ -78,8 +78,8 @@ public static partial class GameServer
 	}
 
 	// What `write` makes, to be read back as the client reads it: how the server sets the objects
-	// that keep their fields private (Attend, GambleData, LastWeekRankInfo).
-	static ReceivePacket Copy(Action<SendPacket> write)
+	// that keep their fields private (Attend, GambleData, LastWeekRankInfo, EventDatas).
+	internal static ReceivePacket Copy(Action<SendPacket> write)
 	{
 		SendPacket sent = SendPacket.Create();
 		write(sent);

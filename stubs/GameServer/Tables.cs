@@ -7,7 +7,7 @@ using VallaDor;
 static class Tables
 {
 	// Fills the server's ServerData once: characters 0-12, pets 0-20, jewelry 0-20, boosts 0-5,
-	// missions, the shops.
+	// missions, the shops (cash types 0-12), the events.
 	public static void Build()
 	{
 		ServerData data = ServerData.Instance;
@@ -58,8 +58,18 @@ static class Tables
 				double price;
 				int cash;
 				shop.GetCashShop(type, "USD", out price, out cash);
-				shop.m_cash[platform].Add(new Cash(platform, type, type, Cash.PayType.Normal, (short)cash, "cash" + type, "USD", price, true, false, true, Display.DisplayType.None, new PresentInfo[] { new PresentInfo(), new PresentInfo() }));
+				AddCash(platform, type, Cash.PayType.Normal, (short)cash, price, true, true);
 			}
+			// 5 is the monthly pack (Item30; its sapphires come 5 a day, UserCash). 6 and 7, which the
+			// client names only among the types China Mobile refuses, buy nothing here and stay off.
+			AddCash(platform, 5, Cash.PayType.Monthly, UserCash.m_cashReward, 30, true, true);
+			AddCash(platform, 6, Cash.PayType.Normal, 0, 0, false, false);
+			AddCash(platform, 7, Cash.PayType.Normal, 0, 0, false, false);
+			// 8-12 buy what BillingManager names them for, priced as the item and not in the shop list:
+			// characters 6, 9 and 11, the relay runner (boost 100) and the trial character 12.
+			short[] items = { 6, 9, 11, 100, 12 };
+			for (int i = 0; i < items.Length; ++i)
+				AddCash(platform, (byte)(8 + i), Cash.PayType.Normal, 0, items[i] == 100 ? data.m_boostsData.m_boostDataList[100].m_coinCost : data.m_charactersData.m_characterDataList[items[i]].m_cashCost, true, false);
 		}
 		for (byte type = 0; type <= (byte)Coin.TYPE.COIN_DISCOUNT4; ++type)
 		{
@@ -74,6 +84,20 @@ static class Tables
 			shop.GetHeartShop(type, out price, out heart);
 			shop.m_heart.Add(new Heart(type, heart, price, Display.DisplayType.None));
 		}
+
+		// Every event (Index Experience to GambleJewelry), none running (off). EventDatas keeps its
+		// rewards private with no way to add one, so one empty reward is read from its layout.
+		ReceivePacket rewards = GameServer.Copy(w => { w.Write(1); w.Write(new EventReward(0)); w.Write(0); });
+		data.m_eventData.ReadFromPacket(rewards);
+		rewards.Release();
+		for (short i = (short)EventData.Index.Experience; i < (short)EventData.Index.Count; ++i)
+			data.m_eventData.EventData.Add(new EventData(i, EventData.PeriodType.Fixed, EventData.PerformType.NoLimit, DateTime.MinValue, DateTime.MinValue, TimeSpan.Zero, TimeSpan.Zero, 0, 0, false));
+	}
+
+	// A cash pack of the shop; shown: in the shop's list.
+	static void AddCash(byte platform, byte type, Cash.PayType pay, short cash, double price, bool enable, bool shown)
+	{
+		ServerData.Instance.m_shopData.m_cash[platform].Add(new Cash(platform, type, type, pay, cash, "cash" + type, "USD", price, enable, false, shown, Display.DisplayType.None, new PresentInfo[] { new PresentInfo(), new PresentInfo() }));
 	}
 
 	static void AddMission(short id, MissionData.Type type, MissionData.Condition condition, int coin, PresentInfo.Type present = PresentInfo.Type.Coin)

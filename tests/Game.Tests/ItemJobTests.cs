@@ -192,6 +192,38 @@ public class ItemJobTests
 		Assert.Equal(0, boost.m_boostCount);
 	}
 
+	// The trial character's offer after its free run (GameManager: TestGameDialog step 1), bought
+	// through billing; the Umi store's order for it is not confirmed by the server.
+	[Fact]
+	public void TrialCharacterOfferShowsItsPriceAndItsPurchaseStaysUnpaid()
+	{
+		Login(a => { });
+		TestGameDialog dialog = Ui<TestGameDialog>("TestGameDialog");
+		dialog.m_buttonType0 = Ui("Buy");
+		dialog.m_buttonType1 = dialog.m_tag = dialog.m_noButton = Ui("Receive");
+		dialog.m_yesButton = Ui<ButtonClickListener>("Yes").gameObject;
+		dialog.m_saleIamge = Ui<LocalizingImageSprite>("Sale");
+		TestCharacterItem item = dialog.m_characterItem = Ui<TestCharacterItem>("Character");
+		item.m_nameLabel = item.m_skillLabel = item.m_staminaLabel = item.m_levelLabel = dialog.m_textLabel = Ui<UILabel>("Text");
+		item.m_characterAni = Ui<MNGUISpriteAnimation>("Animation");
+		item.m_characterAni.m_sprite = Ui<UISprite>("Sprite");
+		item.m_levelBar = Ui<LevelBar>("LevelBar");
+		item.m_levelBar.m_levelbarList = Enumerable.Repeat(Ui("Bar"), 10).ToList();
+		Ui<CharacterDialog>("CharacterDialog").m_atlasList = new List<UIAtlas> { Ui<UIAtlas>("Atlas") };
+		dialog.gameObject.SetActive(true);
+		int cash = m_client.m_playerInfo.m_cash;
+
+		dialog.SetTestCharacter(12, 1);
+		Assert.Contains(m_client.m_characters.GetCharInfo(12).m_characterData.m_cashCost.ToString(), dialog.m_textLabel.text);
+		dialog.m_yesButton.GetComponent<ButtonClickListener>().Action();
+		Assert.NotNull(BillingManager.Instance.m_onRequestDelegate);
+		dialog.UmiPurchaseSuccess("12:order");
+		Assert.True(EngineHost.RunUntil(() => BillingManager.Instance.m_onRequestDelegate == null, 10));
+		Assert.True(dialog.m_buttonType0.activeSelf);
+		Assert.False(m_client.m_characters.GetCharInfo(12).m_activate);
+		Assert.Equal(cash, m_client.m_playerInfo.m_cash);
+	}
+
 	[Fact]
 	public void PurchaseShortOfCoinIsRefused()
 	{
