@@ -1002,11 +1002,11 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This overwrites the total instead of adding to it, so only the latest pause counts.
+	/// This adds to the total, so every pause is taken off the play time.
 	/// </summary>
 	public void AddPauseTime( TimeSpan pauseTime)
 	{
-		m_totalPuaseTime = (int)pauseTime.TotalSeconds;
+		m_totalPuaseTime += (int)pauseTime.TotalSeconds;
 	}
 	
 	public int GetTotalGamePlayTime()

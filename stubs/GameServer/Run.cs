@@ -64,8 +64,9 @@ public static partial class GameServer
 	}
 
 	// In: i32 distance, i32 point, i64 coin, i64 experience, u8 map, bool cash. The project's own
-	// PlayerInfo.ApplyGameResult credits them (level from the UserLevelCalculator), a sapphire the
-	// start granted is added, the weekly rank is made among the friends. Out: PlayerInfo.
+	// PlayerInfo.ApplyGameResult credits them (level from the UserLevelCalculator), 2000 coins for
+	// each level gained (as LevelUp shows), a sapphire the start granted is added, the weekly rank
+	// is made among the friends. Out: PlayerInfo.
 	[Handler(GameClientProtocol.GAME_RESULT)]
 	static void OnGameResult(Session session, ReceivePacket packet)
 	{
@@ -77,7 +78,9 @@ public static partial class GameServer
 		long experience = packet.ReadInt64();
 		player.SetLastPlayMap(packet.ReadByte());
 		if (packet.ReadBoolean() && a.m_runTakeCash) player.IncreaseCash(1);
+		int level = player.m_level;
 		player.ApplyGameResult(experience, coin, point, a.m_runCharacter, a.m_runPet);
+		player.IncreaseCoin(2000 * (player.m_level - level));
 		a.m_friends.RefreshWeeklyRank(player);
 		a.m_runTakeCash = a.m_unfinished = false;
 		Push(session, GameClientProtocol.GAME_RESULT, player);

@@ -68,14 +68,59 @@ public class RunJobTests
 		ApplicationManager.Instance.m_playerInfoEx.SendResult(r => resulted = true);
 		Assert.True(EngineHost.RunUntil(() => resulted, 10));
 		Assert.Equal(2, player.m_level);
-		Assert.Equal(coin + 89, player.m_coin);
+		Assert.Equal(coin + 89 + 2000, player.m_coin);
 		Assert.Equal(4567, player.m_bestGamePoint);
 		Assert.Equal(5, player.m_heart);
 
 		// Gamble.OnOpenTreasure: three boxes come back, the chosen one is credited.
 		client.RequestGameResultPresent(0);
 		Assert.True(EngineHost.RunUntil(() => client.m_receivedPresentInfo, 10));
-		Assert.Equal(coin + 89 + client.m_presentInfo[0].GetCoin(), account.m_playerInfo.m_coin);
+		Assert.Equal(coin + 89 + 2000 + client.m_presentInfo[0].GetCoin(), account.m_playerInfo.m_coin);
+	}
+
+	// The GameResult scene after a run that gains a level: the result panel, then LevelUp's coins.
+	[Fact]
+	public void ResultGainingALevelShowsAndCreditsTheLevelUpCoins()
+	{
+		ServerCollection.Login(a => { });
+		Server.PlayerInfo player = ApplicationManager.Instance.m_gameNetClient.m_playerInfo;
+		long coin = player.m_coin;
+		ApplicationManager.Instance.m_playerInfoEx.SetTakeStatus(10, 100, 50, Server.ServerData.Instance.m_userLevelCalculator.GetExperienceFromLevel(2), false);
+		GameObject scene = Inactive("GameResultManager");
+		GameResultManager result = scene.AddComponent<GameResultManager>();
+		result.m_gameResultPanel = Inactive("GameResult");
+		result.m_gameRankingPanel = Inactive("GameRanking");
+		result.m_gameRankingPanel.AddComponent<GameRanking>();
+		LevelUp levelUp = Inactive("LevelUp").AddComponent<LevelUp>();
+		levelUp.m_okButton = levelUp.m_boastButton = levelUp.m_eventTag = Inactive("Button");
+		levelUp.m_levelLabel = levelUp.m_bonusLabel = Inactive("Level").AddComponent<PointLabel>();
+		levelUp.m_coinLabel = new GameObject("Coin").AddComponent<PointLabel>();
+		levelUp.m_coinLabel.gameObject.AddComponent<UILabel>();
+		result.m_gameLevelUpPanel = levelUp.gameObject;
+		scene.SetActive(true);
+
+		Assert.True(EngineHost.RunUntil(() => result.m_gameResultPanel.activeSelf, 10));
+		result.OnEndCurrentPanel(); // the result panel's OK
+		Assert.True(EngineHost.RunUntil(() => levelUp.m_coinLabel.GetComponent<UILabel>().text == "2000", 10));
+		Assert.Equal(coin + 50 + 2000, player.m_coin);
+	}
+
+	// The pause dialog, twice (TimeManager: paused, then its countdown over).
+	[Fact]
+	public void TwoPausesAreBothTakenOffThePlayTime()
+	{
+		System.DateTime start = System.DateTime.Now;
+		GameManager run = RunUnderWay(0, 0);
+		TimeManager time = Inactive("TimeManager").AddComponent<TimeManager>();
+		time.m_resumePanel = Inactive("ResumePanel");
+		for (int i = 0; i < 2; ++i)
+		{
+			time.OnPause();
+			Thread.Sleep(1100);
+			time.ReStartGame();
+		}
+
+		Assert.True(run.GetTotalGamePlayTime() <= (int)(System.DateTime.Now - start).TotalSeconds - 2);
 	}
 
 	[Fact]
