@@ -7,7 +7,7 @@ using VallaDor;
 
 public partial class Account
 {
-	// The connection of the last shake, to tell it when a shake match completes; and when it shook.
+	// The connection of the last login or shake, to tell it when a friend is made; and when it shook.
 	public Session m_session;
 	public DateTime m_shakeTime;
 
@@ -51,7 +51,7 @@ public class Friend : FriendInfo
 		Refresh();
 	}
 
-	void Refresh()
+	public void Refresh()
 	{
 		PlayerInfo p = m_account.m_playerInfo;
 		SetInfo(p.m_guid, p.m_id, p.m_nickname, p.m_level, p.m_weekGamePoint, p.m_bestGamePoint, p.m_totalRank, p.m_pictureURL, m_lastHeartDateTime, m_lastUseDateTime, p.m_lastPlayCharType, p.m_lastPlayCharName, p.m_lastPlayPetType, p.m_lastWeekGamePoint, m_friendType);

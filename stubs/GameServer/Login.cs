@@ -23,6 +23,7 @@ public static partial class GameServer
 
 		// A guest (type 0) is known by the device id, a signed-in player by the uid.
 		session.m_account = Account.Login(userType == 0 ? deviceID : uid, name);
+		session.m_account.m_session = session;
 		SendPacket reply = Create(GameClientProtocol.LOGIN);
 		reply.Write((byte)NetErrorDefine.Success);
 		reply.Write(string.Empty);
@@ -31,10 +32,12 @@ public static partial class GameServer
 	}
 
 	// The order of protocol.md §8: the tables before what refers to them, PET_INFO last but
-	// LAST_GAME_PLAY.
+	// LAST_GAME_PLAY. The player is first ranked among its friends by their weekly points now.
 	static void SendLoginInfo(Session session, Account a)
 	{
 		ServerData data = ServerData.Instance;
+		foreach (Friend friend in a.m_friends.m_friendList) friend.Refresh();
+		a.m_friends.RefreshWeeklyRank(a.m_playerInfo);
 		Push(session, GameClientProtocol.USER_INFO, a.m_playerInfo, a.m_lastWeekRankInfo);
 		int offset = 0;
 		bool more;

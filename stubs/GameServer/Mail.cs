@@ -60,7 +60,8 @@ public static partial class GameServer
 		session.Send(reply);
 	}
 
-	// Takes the mail out of the box and pays its present, or befriends its sender when accepted.
+	// Takes the mail out of the box and pays its present, or befriends its sender when accepted:
+	// both get their FRIEND_LIST (the sender if logged in).
 	static void Read(Session session, MailInfo mail, bool accept)
 	{
 		Account a = session.m_account;
@@ -71,6 +72,7 @@ public static partial class GameServer
 		{
 			Account.Befriend(a, sender);
 			SendFriendList(session);
+			if (sender.m_session != null && !sender.m_session.m_closed && sender.m_session.m_account == sender) SendFriendList(sender.m_session);
 		}
 	}
 

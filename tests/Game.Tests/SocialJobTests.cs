@@ -107,6 +107,35 @@ public class SocialJobTests
 		Assert.Equal(0, m_client.m_playerInfo.m_friendDeleteRemainCount);
 	}
 
+	// The lobby's weekly ranking (FriendPanel, drawn at its Start) right after login.
+	[Fact]
+	public void LobbyFriendListDrawsAfterLoginWithThePlayerRanked()
+	{
+		ServerCollection.Login(a => { Account bee = Account.Login(Guid.NewGuid().ToString("N"), "Bee"); bee.m_playerInfo.ApplyGameResult(0, 0, 300, 0, -1); Account.Befriend(a, bee); });
+		FriendPanel panel = Ui("FriendPanel").AddComponent<FriendPanel>();
+		panel.Grid = Ui("Grid").AddComponent<UIGrid>();
+		panel.DragPanel = Ui("DragPanel").AddComponent<UIDraggablePanel2>();
+		panel.DragPanel.TemplatePrefab = FriendRow();
+		panel.gameObject.SetActive(true);
+
+		Assert.True(EngineHost.RunUntil(() => panel.DragPanel.List.Count == 2, 10));
+		Assert.Equal(2, m_client.m_playerInfo.m_weeklyRank);
+		Assert.Same(m_client.m_playerInfo, panel.DragPanel.List[1].Target.GetComponent<FriendItemPanel>().m_info);
+	}
+
+	// The scene's row of the friend list: a FriendItemPanel, its widgets on one object.
+	static GameObject FriendRow()
+	{
+		FriendItemPanel item = Ui("FriendItem").AddComponent<FriendItemPanel>();
+		GameObject widgets = item.m_button = item.m_face = Ui("Widgets");
+		item.m_background = item.m_buttonBack = item.m_rankIcon = item.m_characterSprite = item.m_petSprite = widgets.AddComponent<UISprite>();
+		item.m_nameLabel = widgets.AddComponent<UILabel>();
+		item.m_scoreLabel = item.m_rankLabel = widgets.AddComponent<PointLabel>();
+		item.m_faceTexture = widgets.AddComponent<DownloadImg>();
+		widgets.AddComponent<BoxCollider>();
+		return item.gameObject;
+	}
+
 	[Fact]
 	public void UnknownUserIsNotFound()
 	{
