@@ -31,10 +31,11 @@ static class Tables
 			data.m_jewelrysData.m_jewelryDataMap.Add(i, jewelry);
 		}
 		// Boosts 0-5 are bought in the lobby; 100 (the relay runner) and 101 are used in the run.
+		// The relay runner costs 5 sapphires, as the relay dialog offers it; the others coins.
 		foreach (short i in new short[] { 0, 1, 2, 3, 4, 5, 100, 101 })
 		{
 			BoostData boost = new BoostData(i);
-			boost.SetInfo(i < 100 ? BoostData.UseType.Shop : BoostData.UseType.InGame, "Boost " + i, string.Empty, PresentInfo.Type.Coin, 1000 * (i % 100 + 1), Display.DisplayType.None);
+			boost.SetInfo(i < 100 ? BoostData.UseType.Shop : BoostData.UseType.InGame, "Boost " + i, string.Empty, i == 100 ? PresentInfo.Type.Cash : PresentInfo.Type.Coin, i == 100 ? 5 : 1000 * (i % 100 + 1), Display.DisplayType.None);
 			data.m_boostsData.m_boostDataList.Add(i, boost);
 		}
 

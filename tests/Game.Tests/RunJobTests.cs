@@ -8,8 +8,8 @@ using Account = GameServer::Account;
 
 /// <summary>
 /// The run and its result (jobs.md J5, J12, J14, J29): GAME_START, GAME_RESULT and the presents
-/// through GameNetClient, the pause save and the unfinished run at login, the anti-cheat path, and
-/// the stage data StagesInfo writes and reads.
+/// through GameNetClient, the relay bought in the run, the pause save and the unfinished run at
+/// login, the anti-cheat path, and the stage data StagesInfo writes and reads.
 /// </summary>
 [Collection("Server")]
 public class RunJobTests
@@ -121,6 +121,33 @@ public class RunJobTests
 		}
 
 		Assert.True(run.GetTotalGamePlayTime() <= (int)(System.DateTime.Now - start).TotalSeconds - 2);
+	}
+
+	// The relay dialog after a death (GameManager.OnDead) with no relay item: its sapphire button.
+	[Fact]
+	public void RelayTakenWithSapphiresCostsSapphiresNotCoins()
+	{
+		Account account = ServerCollection.Login(a => { });
+		long coin = account.m_playerInfo.m_coin;
+		int cash = account.m_playerInfo.m_cash;
+		GameManager run = RunUnderWay(0, 0);
+		run.m_playerInfo = ApplicationManager.Instance.m_gameNetClient.m_playerInfo; // as InitUserAbiliity
+		run.InitRelyPlayer();
+		run.m_resurrectionEffect = Inactive("ResurrectionEffect");
+		RelyDialog dialog = Inactive("RelyDialog").AddComponent<RelyDialog>();
+		dialog.m_buttonType1 = dialog.m_okButton_item = dialog.m_okButton_cash = dialog.m_noButton = Inactive("Button");
+		dialog.m_okButton_sapphire = Inactive("Sapphire");
+		dialog.m_okButton_sapphire.AddComponent<ButtonClickListener>();
+		dialog.enabled = false; // its Awake registers the buttons; the relay's own view is not built
+		dialog.gameObject.SetActive(true);
+		run.m_relyDialog = dialog.gameObject;
+
+		Assert.Equal(RelyDialog.RelayType.SAPPHIRE, dialog.GetRelayType());
+		dialog.m_okButton_sapphire.GetComponent<ButtonClickListener>().Action();
+		Assert.True(EngineHost.RunUntil(() => run.m_resurrectionEffect.activeSelf, 10));
+		Assert.Equal(cash - 5, account.m_playerInfo.m_cash);
+		Assert.Equal(coin, account.m_playerInfo.m_coin);
+		Assert.Equal(cash - 5, run.m_playerInfo.m_cash);
 	}
 
 	[Fact]
