@@ -305,6 +305,7 @@ public class AniEditorMove : MonoBehaviour {
 	{
 		if( transform.position.y <= 90f )
 		{
+			transform.position = new Vector3(transform.position.x, 90f, transform.position.z);
 			Run();
 			return;
 		}
