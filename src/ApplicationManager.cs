@@ -311,13 +311,14 @@ public class ApplicationManager : MonoBehaviour
 	private IEnumerator LoadScene(SceneType sceneType)
 	{
 		m_async = null;
-		// GamePlay has no case here, so m_async stays null. Yielding null only waits one frame and
+		// A scene type without a case here leaves m_async null. Yielding null only waits one frame and
 		// loads no scene.
 		switch (sceneType)
 		{
 		case SceneType.Login: m_async = Application.LoadLevelAsync("Login"); break;
 		case SceneType.Lobby: m_async = Application.LoadLevelAsync("Lobby"); break;
 		case SceneType.GameLoading: m_async = Application.LoadLevelAsync("GameLoading"); break;
+		case SceneType.GamePlay: m_async = Application.LoadLevelAsync("GamePlay"); break;
 		case SceneType.GameResult: m_async = Application.LoadLevelAsync("GameResult"); break;
 		}
 
