@@ -72,6 +72,7 @@ public class Boss : MonoBehaviour
 
     void OnEnable()
     {
+        Init();
         Transform t = gameObject.transform.FindChild("BodyCollider");
         if (t != null)
             m_bodyCollider = t.gameObject.GetComponent<BoxCollider>();
