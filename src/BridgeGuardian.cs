@@ -134,8 +134,8 @@ public class BridgeGuardian : Boss
     }
 
     /// <summary>
-    /// Only damage goes to the base handler. Every other clip, including appear and death, advances
-    /// the pattern.
+    /// Only damage goes to the base handler. Death holds on its last frame. Every other clip,
+    /// including appear, advances the pattern.
     /// </summary>
     public override void AnimationCompleteDelegate(tk2dAnimatedSprite sprite, int clipId)
     {
@@ -145,6 +145,11 @@ public class BridgeGuardian : Boss
         }
         else
         {
+            if (clipId == sprite.GetClipIdByName("death"))
+            {
+                return;
+            }
+
             // While the dialog is open, hold in ready without advancing the pattern.
             if (GameManager.Instance.m_relyDialog.activeInHierarchy == true)
             {
