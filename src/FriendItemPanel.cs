@@ -133,7 +133,7 @@ public class FriendItemPanel : ButtonClickHandler
                     m_button.GetComponent<BoxCollider>().enabled = true;
                     // Unlike the other modes, the recommend and requesting sprites are not resized
                     // with MakePixelPerfect.
-                    m_buttonBack.spriteName = "Friend_nvite";
+                    m_buttonBack.spriteName = "Friend_invite";
                 }
                 break;
             case Type.REQUESTING:
