@@ -3267,7 +3267,7 @@ public class GameNetClient : NetClient
 
         if (m_isTryAsyncConnect )
         {
-            Debug.LogError( string.Format( "Already try connecting. {0}", packet.m_id ) );
+            Debug.LogError( string.Format( "Already try connecting. {0}", packet != null ? packet.m_id.ToString() : string.Empty ) );
             yield break;
         }
 
@@ -3406,6 +3406,8 @@ public class GameNetClient : NetClient
             yield return m_coroutines.WaitForSeconds(0.1f);
             if (m_requestDelegateList.ContainsKey(packet.m_id) == false)
             {
+                if (IsActive() == false)
+                    break;
                 succeed = true;
                 break;
             }
