@@ -32,7 +32,7 @@ public class Jew15 : Jewelry
                return LocalizationManager.Instance.GetJewerlyInfo1(m_jewelryType);
 
             case 1: // 레벨에 따른 수치
-                return string.Format(LocalizationManager.Instance.GetJewerlyInfo2(m_jewelryType),500+(level-1)*100);
+                return string.Format(LocalizationManager.Instance.GetJewerlyInfo2(m_jewelryType),150+(level-1)*5);
             default:
                 return base.GetSkillInfo(value, level);
         }
