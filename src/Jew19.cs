@@ -29,7 +29,7 @@ public class Jew19 : Jewelry
                 return LocalizationManager.Instance.GetJewerlyInfo1(m_jewelryType);
 
             case 1: // 레벨에 따른 수치
-                return string.Format(LocalizationManager.Instance.GetJewerlyInfo2(m_jewelryType), 3f + (level - 1) * 3f);
+                return string.Format(LocalizationManager.Instance.GetJewerlyInfo2(m_jewelryType), 3f + (level - 1) * 0.1f);
             default:
                 return base.GetSkillInfo(value, level);
         }
