@@ -142,10 +142,10 @@ public class LogInPanel : ButtonClickHandler
 			{
 				int serverVersion = 0;
 				int clientVersion = 0;
-				for(int i = 0; i < 3; i++)
+				for(int i = 0; i < 3 && serverVersion == clientVersion; i++)
 				{
-					serverVersion += int.Parse(versionText_server[i])* (int)Mathf.Pow(10, (2-i));
-					clientVersion += int.Parse(versionText_client[i])* (int)Mathf.Pow(10, (2-i));
+					serverVersion = int.Parse(versionText_server[i]);
+					clientVersion = int.Parse(versionText_client[i]);
 				}
 				
 				if (serverVersion >= clientVersion)
