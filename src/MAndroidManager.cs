@@ -207,7 +207,8 @@ public class MAndroidManager : MonoBehaviour {
 
     private void LinkFriendInsertReqeustDelegate(Server.NetErrorDefine netErrorDefine)
     {
-        PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."), m_linkID));
+        if (netErrorDefine == Server.NetErrorDefine.Success)
+            PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."), m_linkID));
 
         m_linkID = string.Empty;
         m_linkGUID = string.Empty;
