@@ -201,7 +201,7 @@ public class MapManager : MonoBehaviour {
 
 		int stageOffset = 0;
 		if (!GameManager.Instance.m_isTutorial)
-			stageOffset = Random.Range(1, m_feverList.Count);
+			stageOffset = Random.Range(1, m_feverList.Count + 1);
 		m_feverStage.LoadMap(m_feverInfo.GetStage(stageOffset));
 		m_currantMapType = MapManager.MapType.Mini;
 	}
