@@ -15,9 +15,13 @@ public class MissionDialog : ButtonClickHandler
     }
 
     /// <summary>
-    /// The singleton is set in the constructor; MissionPanel reads the current tab through it.
+    /// The singleton is set in Awake; MissionPanel reads the current tab through it.
     /// </summary>
     public MissionDialog()
+    {
+    }
+
+    void Awake()
     {
         m_instance = this;
     }
