@@ -470,6 +470,7 @@ public class ObjectManager : MonoBehaviour
 			value.Remove(value2);
 			value2.name = clipName;
 			value2.transform.position = vec3;
+			value2.transform.localScale = new Vector3(1f, 1f, 1f);
 			string name = clipName;
 			tk2dAnimatedSprite component = value2.GetComponent<tk2dAnimatedSprite>();
 			// The animation set is looked up by its asset name, and clipName is the clip played
