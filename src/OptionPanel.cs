@@ -56,11 +56,11 @@ public class OptionPanel : ButtonClickHandler
         m_sound_toggle.SetValue(SoundManager.Instance.m_isOnSound);
 
         // The SETTING_LOW value drives both the toggle and the quality level, so a stored 1 shows
-        // as on and selects quality level 1.
+        // as on and selects the lowest quality level.
         m_quality_toggle.SetValue(GetBoolFromInt(PlayerPrefs.GetInt("SETTING_LOW", 0)));
-        // A stored -1 (written when the toggle is turned off) is passed straight to
-        // SetQualityLevel as the level.
-        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("SETTING_LOW", 0));
+        // Any other stored value (such as -1, written when the toggle is turned off) selects
+        // quality level 1, the high one.
+        QualitySettings.SetQualityLevel(GetBoolFromInt(PlayerPrefs.GetInt("SETTING_LOW", 0)) ? 0 : 1);
 
         CheckRecommandFriendButton();
         // The coupon and help buttons are always hidden here, whatever the server state.
@@ -209,7 +209,7 @@ public class OptionPanel : ButtonClickHandler
         // The value is written first and then read back, so the saved setting and the applied
         // quality level match.
         PlayerPrefs.SetInt("SETTING_LOW", GetIntFromBool(m_quality_toggle.ChangeValue()));
-        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("SETTING_LOW", 0));
+        QualitySettings.SetQualityLevel(GetBoolFromInt(PlayerPrefs.GetInt("SETTING_LOW", 0)) ? 0 : 1);
     }
 
     //============================
