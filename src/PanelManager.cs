@@ -233,8 +233,19 @@ public class PanelManager : MonoBehaviour
 		{
 			GetGameObjectInHierachy( m_currentPanel ).SetActive( false );
 
-			m_currentPanel = m_panelList.Last.Value;
-			m_panelList.RemoveLast();
+			if( m_panelList.Count > 0 )
+			{
+				m_currentPanel = m_panelList.Last.Value;
+				m_panelList.RemoveLast();
+			}
+
+			if( m_currentPanel == "LobbyMain" )
+			{
+				m_panelList.Clear();
+				m_panelList.AddLast( "LobbyMain" );
+			}
+
+			return true;
 		}
 		else if( m_currentPanel != "LobbyMain" )
 		{
