@@ -77,7 +77,7 @@ public class Pet19 : PetCharacter
 
 	public override void RemoveSpecialAbility(PlayerCharacter beforePlayerCharacter)
 	{
-		if (Player.Instance.m_playerCharacter.m_characterType == PlayerCharacter.CharacterType.Ch11)
+		if (beforePlayerCharacter.m_characterType == PlayerCharacter.CharacterType.Ch11)
 		{
 			// m_skillMakeItem is set only for a Ch11 runner outside the tutorial.
 			m_coolTimeBaseSkillList.Remove(m_skillMakeItem);
