@@ -119,7 +119,7 @@ public class PetCharacterManager : MonoBehaviour
 		}
 		
 		// 2014.04.15 : 펫 인디케이터 표시용으로 해제하지 않은 펫이 없을 경우 (캐릭터가 게임의 첫 시작 펫때문에) 무작위 펫으로 교체
-		if (m_selectCharacter == null)
+		if (m_selectCharacter == null && m_haveList.Count > 0)
 			RequestSelectPet( m_haveList[Random.Range(0, m_haveList.Count)].m_petInfo.m_petData.m_pet );
 	}
 	
