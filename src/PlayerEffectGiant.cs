@@ -118,7 +118,7 @@ public class PlayerEffectGiant : TimeBasedController
 						}
 
 				}
-				else if(m_remainTime <= 1 / m_speed)
+				else if(m_remainTime <= 1 / m_speed && Mathf.Abs(transform.localScale.x) > m_baseSize)
 				{
 						m_state = State.ChangeSmall;
 						SoundManager.Instance.PlaySound("giant_die");
