@@ -180,11 +180,11 @@ public class PopupDialogManager : MonoBehaviour
 
 	/// <summary>
 	/// Keeps the open modal's info in PanelManager so it can be queued again when returning from
-	/// the shop. It assumes the current dialog has a ModalDialog.
+	/// the shop. A current dialog without a ModalDialog is not kept.
 	/// </summary>
 	private void SaveCurrentPopup()
 	{
-		if( m_currentDialog != null && m_currentDialog.activeInHierarchy )
+		if( m_currentDialog != null && m_currentDialog.activeInHierarchy && m_currentDialog.GetComponent<ModalDialog>() != null )
 		{
 			PanelManager.Instance.SaveCurrentPopupInfo( m_currentDialog.GetComponent<ModalDialog>().m_info );
 		}
