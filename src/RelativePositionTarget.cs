@@ -59,7 +59,7 @@ public class RelativePositionTarget : MonoBehaviour {
             // Pivots other than Left, Right and Center, and the TOP and BOTTOM cases, return the
             // zero vector.
             if (m_target.pivot == UIWidget.Pivot.Left) {
-                // nothing...
+                pos = m_target.transform.localPosition;
             }
             else if (m_target.pivot == UIWidget.Pivot.Right) {
                 pos = m_target.transform.localPosition;
@@ -81,7 +81,7 @@ public class RelativePositionTarget : MonoBehaviour {
                 pos.x += m_target.relativeSize.x * m_target.transform.localScale.x;
             }
             else if (m_target.pivot == UIWidget.Pivot.Right) {
-                // nothing...
+                pos = m_target.transform.localPosition;
             }
             else if (m_target.pivot == UIWidget.Pivot.Center) {
                 pos = m_target.transform.localPosition;
