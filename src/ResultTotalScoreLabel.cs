@@ -24,8 +24,12 @@ public class ResultTotalScoreLabel : MonoBehaviour
     {
         if (m_currentValue != m_value)
         {
-            // Whole units added this frame; at a small speed and short frame this can be zero.
+            // Whole units added this frame; at a small speed and short frame this is at least one step.
             long value = (long)(m_addSpeed * Time.deltaTime);
+            if (value == 0)
+            {
+                value = Math.Sign(m_value - m_currentValue);
+            }
             m_currentValue += value;
 
             // Snaps to the target once it is within one step, so the count ends exactly on the
