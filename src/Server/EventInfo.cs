@@ -9,6 +9,7 @@ namespace Server
 	public class EventInfo : VallaDor.IPacketSerialize
 	{
 		private bool m_eventChanged;
+		private short				m_eventIndex;
 		private EventData			m_eventData;
 		private DateTime			m_eventCompleteDate;	//일간 이벤트 보상을 받은 날짜
 		private DateTime 			m_eventUserRegister;	//이벤트 시작시간을 등록할 유저정보
@@ -29,7 +30,7 @@ namespace Server
 		{
 			get
 			{
-				return m_eventData.EventIndex;
+				return m_eventData != null ? m_eventData.EventIndex : m_eventIndex;
 			}
 		}
 		
@@ -54,7 +55,7 @@ namespace Server
 			get
 			{
 				// 이벤트가 OFF
-				if(!m_eventData.IsEventEnable)
+				if(m_eventData == null || !m_eventData.IsEventEnable)
 					return false;
 				
 				// Until a register time is set, it stays at MinValue, so userPlayTime is huge.
@@ -141,8 +142,9 @@ namespace Server
 		{
 			short index = packet.ReadInt16();
 			
-			// Null when the index is unknown, and then EventIndex and IsEventPerformable will
-			// throw.
+			// Null when the index is unknown; EventIndex then returns the index that was read,
+			// and IsEventPerformable returns false.
+			m_eventIndex = index;
 			m_eventData = ServerData.Instance.m_eventData.GetEventData(index);
 			m_eventCompleteDate	= packet.ReadDateTime();
 			m_eventUserRegister	= packet.ReadDateTime();
