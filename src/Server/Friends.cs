@@ -171,8 +171,12 @@ namespace Server
                         return upperRankFriend;
                     }
                 }
+                if (upperRankFriend != null)
+                {
+                    gapGamePoint = upperRankFriend.m_bestGamePoint - myPoint;
+                }
+                return upperRankFriend;
             }
-            return null;
         }
 
         /// <summary>
@@ -318,27 +322,30 @@ namespace Server
             int totlaCnt = (int)packet.ReadUInt16();
             int sendCnt = (int)packet.ReadUInt16();
             bool isInitialize = packet.ReadBoolean();
-            if (isInitialize == true)
+            lock (m_asyncObject)
             {
-                m_friendList.Clear();
-            }
-            for (int i = 0; i < sendCnt; ++i)
-            {
-                FriendInfo friendInfo = new FriendInfo();
-                friendInfo.ReadFromPacket(packet);
-                m_friendList.Add(friendInfo);
-            }
-
-            // Removes anyone who is now a friend from the recommendations. The break after Remove
-            // is needed because changing a list while looping over it with foreach throws.
-            foreach (FriendInfo friend in m_friendList)
-            {
-                foreach (FriendInfo recommandFriend in m_friendRecommand)
+                if (isInitialize == true)
                 {
-                    if (friend.m_guid == recommandFriend.m_guid)
+                    m_friendList.Clear();
+                }
+                for (int i = 0; i < sendCnt; ++i)
+                {
+                    FriendInfo friendInfo = new FriendInfo();
+                    friendInfo.ReadFromPacket(packet);
+                    m_friendList.Add(friendInfo);
+                }
+
+                // Removes anyone who is now a friend from the recommendations. The break after Remove
+                // is needed because changing a list while looping over it with foreach throws.
+                foreach (FriendInfo friend in m_friendList)
+                {
+                    foreach (FriendInfo recommandFriend in m_friendRecommand)
                     {
-                        m_friendRecommand.Remove(recommandFriend);
-                        break;
+                        if (friend.m_guid == recommandFriend.m_guid)
+                        {
+                            m_friendRecommand.Remove(recommandFriend);
+                            break;
+                        }
                     }
                 }
             }
