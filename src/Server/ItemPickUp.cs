@@ -161,10 +161,21 @@ namespace Server
                     }
                 }
             }
-            // 特殊で回らなかった場合は一番後ろのitemを返す
+            // 特殊で回らなかった場合は残り個数のある一番後ろのitemを返す
 
             if (this.m_oddItemList.Count == 0)
-                return this.m_itemList[this.m_itemList.Count - 1].m_key;
+            {
+                for (int i = this.m_itemList.Count - 1; i >= 0; --i)
+                {
+                    var last = this.m_itemList[i];
+                    if (last.m_count == 0) continue;
+
+                    last.DecreaseCount();
+                    return last.m_key;
+                }
+
+                return default(T);
+            }
 
             // ランダムに外れアイテムを持ってくる
             return this.m_oddItemList[this.m_rand.Next(this.m_oddItemList.Count)].m_key;
