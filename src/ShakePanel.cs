@@ -114,6 +114,7 @@ public class ShakePanel : ButtonClickHandler {
 		case StateType.READY:
 			if (shakeStartDelay > 0) {
 				shakeStartDelay -= Time.deltaTime;
+				lastAccelatePosition = Input.acceleration;
 				return;
 			}
 			currentDelay += Time.deltaTime;
