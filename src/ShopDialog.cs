@@ -130,12 +130,13 @@ public class ShopDialog : ButtonClickHandler
     }
 
     /// <summary>
-    /// SetType starts a new CheckEventTag coroutine on every call without stopping any earlier one.
+    /// SetType stops any earlier CheckEventTag coroutine and starts a new one on every call.
     /// </summary>
     public void SetType(ShopInfo.ShopType type)
     {
         m_type = type;
-        StartCoroutine(CheckEventTag());
+        StopCoroutine("CheckEventTag");
+        StartCoroutine("CheckEventTag");
 
         if (m_type == ShopInfo.ShopType.cash)
         {
