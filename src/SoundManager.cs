@@ -181,7 +181,7 @@ public class SoundManager : MonoBehaviour
         if (m_bgmMap.TryGetValue(clipName.GetHashCode(),out audioSource))
         {
             // Asking for the track already playing does nothing.
-            if (m_currentBGM != null && m_currentBGM == audioSource)
+            if ((m_currentBGM != null && m_currentBGM == audioSource) || m_nextBGM == audioSource)
             {
                 // 현재 bgm과 플레이될 bgm이 같으면 재생하지 않는다.
                 return;
