@@ -171,7 +171,7 @@ public class StageObjectsInfo {
 		List<float> l_stamina = new List<float> ();
 		foreach (TileObjectInfo tileObjectInfo in m_tileObjectList) {
 			if (tileObjectInfo.m_clipName.Contains("stamina")) {
-				l_stamina.Add (tileObjectInfo.m_pos.x);
+				l_stamina.Add (m_positionType == PositionType.X ? tileObjectInfo.m_pos.x : tileObjectInfo.m_pos.y);
 			}
 		}
 		return l_stamina;
