@@ -25,6 +25,10 @@ public class StaminaProgress : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        if (Player.Instance.m_playerCharacter == null)
+        {
+            return;
+        }
         float staminaValue = Player.Instance.m_playerCharacter.m_stamina;
 
         // Rescales only when max stamina changes, so the background is not rebuilt every frame.
