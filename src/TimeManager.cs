@@ -53,6 +53,7 @@ public class TimeManager : MonoBehaviour
     private float m_beforTimeScale;
     private float m_slowMotionTimeScale = 0.5f;
     private float m_baseTimeScale = 0.8f;
+    private float m_tutorialTimeScale = 0.8f; // 튜토리얼 일시정지 전 속도
     public float m_fastBoostTimeScale { get; set; }
 
     private TimeScaleType m_currentTimeScaleType = TimeScaleType.NORMAL;    // 타임 스케일을 컨트롤 하기 위한 변수
@@ -156,18 +157,22 @@ public class TimeManager : MonoBehaviour
                 m_currentTimeScaleType = TimeScaleType.NONE;
                 break;
             case TimeScaleType.TUTORIAL_PAUSE:
-                // Saves the running speed as the base unless already stopped, so resuming the
+                // Saves the running speed, or the base speed if already stopped, so resuming the
                 // tutorial restores it.
                 if (Time.timeScale != 0)
                 {
-                    m_baseTimeScale = Time.timeScale;
+                    m_tutorialTimeScale = Time.timeScale;
+                }
+                else
+                {
+                    m_tutorialTimeScale = m_baseTimeScale;
                 }
                 Time.timeScale = 0;
                 m_lastTimeScaleType = m_currentTimeScaleType;
                 m_currentTimeScaleType = TimeScaleType.NONE;
                 break;
             case TimeScaleType.TUTORIAL_RESUME:
-                Time.timeScale = m_baseTimeScale;
+                Time.timeScale = m_tutorialTimeScale;
                 m_lastTimeScaleType = m_currentTimeScaleType;
                 m_currentTimeScaleType = TimeScaleType.NONE;
                 break;
