@@ -14,13 +14,16 @@ public class UILabelTextAnimation : MonoBehaviour
 		m_label = GetComponent<UILabel>();
 		if(m_label != null)
 		{
-			// Started only here, so once OnDisable stops it, enabling again does not restart it.
+			// Started here the first time; OnEnable restarts it after OnDisable stops it.
 			StartCoroutine(StartAnimation());
 		}
 	}
 
 	void OnEnable(){
-		
+		if(m_label != null)
+		{
+			StartCoroutine(StartAnimation());
+		}
 	}
 
 	void OnDisable(){
