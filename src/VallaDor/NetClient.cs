@@ -80,6 +80,7 @@ namespace VallaDor
 
             // init
             m_auth = false;
+            m_receiveBufferOffset = 0;
 
 			m_serverIP = ipEndPoint;
 			m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -102,6 +103,7 @@ namespace VallaDor
 
             // init
             m_auth = false;
+            m_receiveBufferOffset = 0;
 
             m_serverIP = ipEndPoint;
             m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -242,13 +244,18 @@ namespace VallaDor
                 {
                     ReceivePacket packet = m_receivePacketList.First.Value;
 
-                    // 패킷 처리
-                    ProcessPacket(packet);
-
-                    // The packet is removed and returned to the pool only after its handler
-                    // returns, so handlers must not keep a reference to it.
-                    m_receivePacketList.RemoveFirst();
-                    packet.Release();
+                    try
+                    {
+                        // 패킷 처리
+                        ProcessPacket(packet);
+                    }
+                    finally
+                    {
+                        // The packet is removed and returned to the pool only after its handler
+                        // returns, so handlers must not keep a reference to it.
+                        m_receivePacketList.RemoveFirst();
+                        packet.Release();
+                    }
                 }
 
                 if (m_changedActive == true && m_nextActive == false)
@@ -355,10 +362,9 @@ namespace VallaDor
                     // size field itself.
                     if (m_receiveBufferOffset > sizeof(ushort))
                     {
-                        // At most 50 packets are framed per receive callback; any complete packets
-                        // left over stay in the buffer and are framed after the next receive
-                        // completes.
-                        for (int i = 0, capacity=50; i < capacity; ++i)
+                        // Every complete packet in the buffer is framed before the next receive
+                        // is started.
+                        while (true)
                         {
                             ushort packetSize = BitConverter.ToUInt16(m_receiveBuffer, 0);
                             // A zero size could never consume bytes and would loop forever, so it
@@ -395,7 +401,7 @@ namespace VallaDor
                             }
 
                             m_receiveBufferOffset -= packetSize;
-                            if (m_receiveBufferOffset <= 0)
+                            if (m_receiveBufferOffset < sizeof(ushort))
                             {
                                 break;
                             }
@@ -439,7 +445,9 @@ namespace VallaDor
         public void Deactivate()
         {
             Disconnect();
-            lock (m_receivePacketList)
+            LinkedList<ReceivePacket> receivePacketList = m_receivePacketList;
+            if (receivePacketList == null) { return; }
+            lock (receivePacketList)
             {
                 // 비활성 처리는 update에서. 주석 참조
                 m_nextActive = false;
