@@ -146,6 +146,9 @@ namespace VallaDor
 					}
 
 					bufferSize += 2;
+					m_memoryStream.Position = 0;
+					ResizeIfNeed(bufferSize);
+					buffer = this.GetBuffer();
 					m_size = (ushort )bufferSize;
 					// The hash field is written as 0 first, so the XOR below covers the header
 					// with a zero hash.
