@@ -304,7 +304,8 @@ public class FriendItemPanel : ButtonClickHandler
     void RecommandRequestDelegate(Server.NetErrorDefine netErrorDefine)
     {
         // The Korean text is the localization key, so it must match the table entry exactly.
-        PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."),m_info.m_nickname));
+        if (netErrorDefine == Server.NetErrorDefine.Success)
+            PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."),m_info.m_nickname));
         // Redraws the row from m_info, which the request itself does not change here.
         SetFriendInfo(m_info);
     }
