@@ -60,6 +60,18 @@ public class PacketTests
 	}
 
 	[Fact]
+	public void PacketFillingItsBufferIsPaddedPastItAndComesBack()
+	{
+		SendPacket sent = SendPacket.Create();
+		sent.SetID((ushort)GameClientProtocol.CHECK_ALIVE);
+		byte[] payload = new byte[Packet.m_defaultBufferSize - 12];	// 1020 bytes in all, padded to 1026
+		for (int i = 0; i < payload.Length; ++i) payload[i] = (byte)i;
+		sent.Write(payload);
+
+		Assert.Equal(payload, Transfer(sent).ReadBytes(payload.Length));
+	}
+
+	[Fact]
 	public void TamperedPacketIsRefused()
 	{
 		SendPacket sent = SendPacket.Create();

@@ -123,6 +123,34 @@ public class RunJobTests
 		Assert.True(run.GetTotalGamePlayTime() <= (int)(System.DateTime.Now - start).TotalSeconds - 2);
 	}
 
+	// The tutorial's pause and resume during a fast boost (TimeManager): the boost's end returns
+	// to the base speed.
+	[Fact]
+	public void TutorialPausedDuringABoostLeavesTheBaseSpeedAfterIt()
+	{
+		TimeManager time = new GameObject("TimeManager").AddComponent<TimeManager>();
+		EngineHost.Step();
+		time.OnFastBoost(); EngineHost.Step();
+		time.OnTutorialPause(); EngineHost.Step();
+		time.OnTutorialResume(); EngineHost.Step();
+		Assert.Equal(time.GetFastBoostTImeScale(), Time.timeScale);
+		time.OnNoraml(); EngineHost.Step();
+
+		Assert.Equal(0.8f, Time.timeScale);
+	}
+
+	// The result panel's total after a short run (ResultTotalScoreLabel) counts up to it.
+	[Fact]
+	public void ShortRunsTotalScoreCountsUpToIt()
+	{
+		ApplicationManager.Instance.m_playerInfoEx.SetTakeStatus(1, 10, 0, 0, false);
+		GameObject total = new GameObject("TotalScore");
+		UILabel label = total.AddComponent<UILabel>();
+		total.AddComponent<ResultTotalScoreLabel>();
+
+		Assert.True(EngineHost.RunUntil(() => label.text == "10", 5));
+	}
+
 	// The relay dialog after a death (GameManager.OnDead) with no relay item: its sapphire button.
 	[Fact]
 	public void RelayTakenWithSapphiresCostsSapphiresNotCoins()
