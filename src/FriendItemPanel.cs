@@ -133,7 +133,7 @@ public class FriendItemPanel : ButtonClickHandler
                     m_button.GetComponent<BoxCollider>().enabled = true;
                     // Unlike the other modes, the recommend and requesting sprites are not resized
                     // with MakePixelPerfect.
-                    m_buttonBack.spriteName = "Friend_nvite";
+                    m_buttonBack.spriteName = "Friend_invite";
                 }
                 break;
             case Type.REQUESTING:
@@ -304,7 +304,8 @@ public class FriendItemPanel : ButtonClickHandler
     void RecommandRequestDelegate(Server.NetErrorDefine netErrorDefine)
     {
         // The Korean text is the localization key, so it must match the table entry exactly.
-        PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."),m_info.m_nickname));
+        if (netErrorDefine == Server.NetErrorDefine.Success)
+            PopupDialogManager.Instance.Add(string.Format(LocalizationManager.Instance.GetText("{0}님 에게 친구요청 우편을 보냈습니다."),m_info.m_nickname));
         // Redraws the row from m_info, which the request itself does not change here.
         SetFriendInfo(m_info);
     }
