@@ -459,9 +459,9 @@ namespace VallaDor
         private void SendAuth()
         {
             SendPacket packet = SendPacket.Create();
-            // 60001 is in the system id range; the server echoes the tick value written next for
+            // Auth is in the system id range; the server echoes the tick value written next for
             // the latency estimate in OnAuth.
-            packet.SetID(60001);
+            packet.SetID((ushort)SystemProtocol.Auth);
             packet.Write(102);    // 클라이언트 버전.
             packet.Write(System.DateTime.Now.Ticks);
 
