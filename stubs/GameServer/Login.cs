@@ -31,7 +31,7 @@ public static partial class GameServer
 		if (receivedLoginInfo == false) SendLoginInfo(session, session.m_account);
 	}
 
-	// The order of protocol.md §8: the tables before what refers to them, PET_INFO last but
+	// The login pushes in this order: the tables before what refers to them, PET_INFO last but
 	// LAST_GAME_PLAY. The player is first ranked among its friends by their weekly points now.
 	static void SendLoginInfo(Session session, Account a)
 	{

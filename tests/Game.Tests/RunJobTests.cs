@@ -7,7 +7,7 @@ using Xunit;
 using Account = GameServer::Account;
 
 /// <summary>
-/// The run and its result (jobs.md J5, J12, J14, J29): GAME_START, GAME_RESULT and the presents
+/// The run and its result: GAME_START, GAME_RESULT and the presents
 /// through GameNetClient, the relay bought in the run, the pause save and the unfinished run at
 /// login, the anti-cheat path, and the stage data StagesInfo writes and reads.
 /// </summary>
