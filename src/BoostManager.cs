@@ -12,13 +12,11 @@ public class BoostManager : MonoBehaviour
     Boost m_selectBooster;
 
     /// <summary>
-    /// The list is built in the constructor, so it reads the client's boost info from the moment
-    /// Unity creates the component.
+    /// Unity may not be called from a component's constructor, so the list is built in Awake.
     /// </summary>
     public BoostManager()
         : base()
     {
-        ReloadBoost();
     }
 
     public static BoostManager Instance
@@ -41,6 +39,7 @@ public class BoostManager : MonoBehaviour
 
     void Awake()
     {
+        ReloadBoost();
     }
 
     public void ReloadBoost()
@@ -68,8 +67,8 @@ public class BoostManager : MonoBehaviour
 
         foreach (Boost boost in m_boostList)
         {
-            // Info can be null if the server has no entry; Use then does nothing, but GetBoost
-            // would fail on the null info.
+            // Info can be null if the server has no entry; Use then does nothing, and GetBoost
+            // passes over it.
             boost.SetInfo(ApplicationManager.Instance.m_gameNetClient.m_boosts.GetBoostInfo((short)boost.m_boostType));
         }
     }
@@ -103,7 +102,7 @@ public class BoostManager : MonoBehaviour
         foreach (Boost boost in m_boostList)
         {
             // Matched by the id in the server data, not by m_boostType.
-            if (boost.m_boostInfo.m_boostData.m_boost == boostID)
+            if (boost.m_boostInfo != null && boost.m_boostInfo.m_boostData.m_boost == boostID)
                 return boost;
         }
         return null;

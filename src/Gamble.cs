@@ -43,8 +43,8 @@ public class Gamble : MonoBehaviour {
         {
             m_isSendServer = true;
             m_selectBox = treasureButton;
-            // Reveal reads presentInfo[0] for the chosen box, so the result is expected before the
-            // 1.5 s delay ends.
+            // Reveal reads presentInfo[0] for the chosen box, so it waits for the result after the
+            // 1.5 s delay.
             ApplicationManager.Instance.m_gameNetClient.RequestGameResultPresent(0);
 
             foreach (GameObject go in TreasureButtonList)
@@ -69,6 +69,8 @@ public class Gamble : MonoBehaviour {
     private IEnumerator RemoveAllBox()
     {
         yield return new WaitForSeconds(1.5f);
+        while (!ApplicationManager.Instance.m_gameNetClient.m_receivedPresentInfo)
+            yield return null;
 
         // Unchosen boxes take presents 1, 2 and so on in list order, so presentInfo needs at least
         // as many entries as there are boxes.

@@ -703,6 +703,7 @@ public class GameManager : MonoBehaviour
 		// The relay runner starts with 30% stamina plus the current character's bonus. For
 		// example, a bonus of 0.3 gives 0.6.
 		m_player.ChangePlayer(character, 0.3f + m_userCharacter.m_addRelyStaminaPercent );
+		m_userCharacter = character;
 	}
 	
 	///////////////////////////

@@ -49,5 +49,6 @@ public class PostGrid : UIGridBase
 		GameObject item = Instantiate(Item, gameObject.transform.position, Quaternion.identity) as GameObject;
 		item.transform.parent = transform;
 		item.transform.localScale = new Vector3(1f, 1f, 1f);
+		item.GetComponent<PostItem>().SetMailInfo(info, null);
 	}
 }

@@ -25,11 +25,12 @@ namespace Server
 		
 		public EventReward GetEventReward(short rewardIndex)
 		{
-			// Rewards are addressed by list position, not by their own RewardIndex. An
-			// out-of-range index yields null.
-			if((rewardIndex >= 0) && (rewardIndex < m_eventReward.Count))
+			// Rewards are addressed by their own RewardIndex, as EventData writes it. An unknown
+			// index yields null.
+			foreach(EventReward reward in m_eventReward)
 			{
-				return m_eventReward[rewardIndex];
+				if(reward.RewardIndex == rewardIndex)
+					return reward;
 			}
 			
 			return null;

@@ -85,9 +85,9 @@ namespace Server
 		{
 			lock(m_asyncObject)
 			{
-				// The type is read to keep the packet aligned, but m_itemData is not updated from
-				// it.
+				// The client holds no item table, so the type read is kept in an item of that type.
 				ItemData.Type type = (ItemData.Type)packet.ReadInt16();
+				m_itemData = new ItemData(type, ItemData.UseType.None, string.Empty, 0);
 				m_count = packet.ReadInt32();
 			}
 		}

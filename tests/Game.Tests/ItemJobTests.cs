@@ -215,6 +215,24 @@ public class ItemJobTests
 		Assert.Equal(0, boost.m_boostCount);
 	}
 
+	// A server with no entry for the first boost: the boost used after it is still found.
+	[Fact]
+	public void BoostIsUsedWhenTheServerLacksAnother()
+	{
+		Login(a =>
+		{
+			a.m_playerInfo.m_coin = 10000;
+			FieldInfo boosts = typeof(GameServer::Server.Boosts).GetField("m_boostList", BindingFlags.Instance | BindingFlags.NonPublic);
+			((IDictionary<short, GameServer::Server.BoostInfo>)boosts.GetValue(a.m_boosts)).Remove(0);
+		});
+		GameManager run = Ui<GameManager>("GameManager");
+		Ui<BottomPanel>("BottomPanel").m_activeBoostList = new List<ActiveBoost>();
+
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestBoostBuy(r, (short)BoostData.Type.StandardOfCoin)));
+		BoostManager.Instance.UseBoost(BoostData.UseType.Shop);
+		Assert.True(EngineHost.RunUntil(() => run.m_takePersentCoin > 0, 10));
+	}
+
 	// The trial character's offer after its free run (GameManager: TestGameDialog step 1), bought
 	// through billing; the Umi store's order for it is not confirmed by the server.
 	[Fact]

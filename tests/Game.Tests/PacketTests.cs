@@ -3,6 +3,7 @@ using Server;
 using VallaDor;
 using Xunit;
 
+[Collection("Server")]	// the event table is the client's own, which a login fills
 public class PacketTests
 {
 	// Seals a packet as NetClient.Send does and frames it as NetClient.ReceiveCallback does.
@@ -69,6 +70,42 @@ public class PacketTests
 		sent.Write(payload);
 
 		Assert.Equal(payload, Transfer(sent).ReadBytes(payload.Length));
+	}
+
+	static SendPacket PacketOf(params IPacketSerialize[] values)
+	{
+		SendPacket sent = SendPacket.Create();
+		sent.SetID((ushort)GameClientProtocol.EVENT_INFO);
+		foreach (IPacketSerialize value in values) sent.Write(value);
+		return sent;
+	}
+
+	// The event table as EVENT_INFO brings it, its rewards numbered apart from their places in the list.
+	[Fact]
+	public void EventKeepsItsRewardThroughTheWire()
+	{
+		EventDatas table = ServerData.Instance.m_eventData;
+		SendPacket rewards = PacketOf();
+		rewards.Write(2); rewards.Write(new EventReward(3)); rewards.Write(new EventReward(5)); rewards.Write(0);
+		Transfer(rewards).Read(table);
+		table.EventData.Add(new EventData(1, EventData.PeriodType.Fixed, EventData.PerformType.Once, DateTime.MinValue, DateTime.MaxValue, TimeSpan.Zero, TimeSpan.Zero, 5, 0, true));
+
+		Transfer(PacketOf(table)).Read(table);
+		Assert.Equal(5, table.GetEventData(1).EventReward.RewardIndex);
+	}
+
+	// An item stack as ITEM_BUY's reply brings it (Items), read and sent on again.
+	[Fact]
+	public void ItemsKeepTheirTypesThroughTheWire()
+	{
+		Items items = new Items();
+		items.m_itemMap.Add(ItemData.Type.SkySpirit, new ItemInfo(new ItemData(ItemData.Type.SkySpirit, ItemData.UseType.PetLevelUp, "spirit", 10)));
+		items.m_itemMap[ItemData.Type.SkySpirit].SetInfo(3);
+
+		Items got = new Items(), again = new Items();
+		Transfer(PacketOf(items)).Read(got);
+		Transfer(PacketOf(got)).Read(again);
+		Assert.Equal(3, again.GetItemData(ItemData.Type.SkySpirit).m_count);
 	}
 
 	[Fact]

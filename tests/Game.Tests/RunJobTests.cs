@@ -78,6 +78,43 @@ public class RunJobTests
 		Assert.Equal(coin + 89 + 2000 + client.m_presentInfo[0].GetCoin(), account.m_playerInfo.m_coin);
 	}
 
+	// The treasure boxes after a run (Gamble), the server's presents arriving after the boxes open.
+	[Fact]
+	public void ChosenBoxShowsThePresentThatArrivesLate()
+	{
+		ServerCollection.Login(a => { });
+		GameObject coin = new GameObject("Coin"), label = new GameObject("Label");
+		coin.AddComponent<Treasure>().m_type = Treasure.Type.Coin;
+		label.transform.parent = coin.transform;
+		label.AddComponent<UILabel>();
+		Gamble gamble = Inactive("Gamble").AddComponent<Gamble>();
+		gamble.TreasureList = new System.Collections.Generic.List<GameObject> { coin };
+		gamble.TreasureButtonList = new System.Collections.Generic.List<GameObject>();
+		foreach (string name in new[] { "HeartParticle2", "Box0", "Box1", "Box2" })
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = gamble.transform;
+			if (name == "HeartParticle2") { child.AddComponent<ParticleSystem>(); continue; }
+			child.AddComponent<UIImageButton>();
+			new GameObject("Background").transform.parent = child.transform;
+			new GameObject("Light").transform.parent = child.transform;
+			gamble.TreasureButtonList.Add(child);
+		}
+		gamble.gameObject.SetActive(true);
+		GameObject chosen = gamble.TreasureButtonList[0];
+
+		object server = typeof(GameServer::Session).GetField("s_dispatchLock", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+		Monitor.Enter(server);
+		try
+		{
+			gamble.OnOpenTreasure(chosen);
+			EngineHost.RunUntil(() => false, 2);
+		}
+		finally { Monitor.Exit(server); }
+		Assert.True(EngineHost.RunUntil(() => !chosen.transform.FindChild("Background").gameObject.activeSelf, 10));
+		Assert.Equal("x " + ApplicationManager.Instance.m_gameNetClient.m_presentInfo[0].m_count, chosen.GetComponentInChildren<UILabel>().text);
+	}
+
 	// The GameResult scene after a run that gains a level: the result panel, then LevelUp's coins.
 	[Fact]
 	public void ResultGainingALevelShowsAndCreditsTheLevelUpCoins()

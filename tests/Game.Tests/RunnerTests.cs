@@ -164,6 +164,29 @@ public class RunnerTests
 		Assert.Empty(m_gameManager.m_reviverList);
 	}
 
+	// The relay runner that takes over after a death (GameManager.ChangePlayer) gets the run's callbacks.
+	[Fact]
+	public void RelayRunnerTakesOverTheRunsCallbacks()
+	{
+		CountingRunner relay = new CountingRunner();
+		Server.CharacterInfo info = new Server.CharacterInfo(new Server.CharacterData(9));
+		info.SetInfo(1, "Ch9", true, true, System.DateTime.Now, System.DateTime.Now);
+		relay.Init(info);
+		GameObject roster = new GameObject("PlayerCharacterManager");
+		roster.SetActive(false); // its Awake would build the roster from the account
+		PlayerCharacterManager manager = roster.AddComponent<PlayerCharacterManager>();
+		SetPrivate(manager, "m_characterList", new List<PlayerCharacter> { relay });
+		typeof(PlayerCharacterManager).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, manager);
+		m_gameManager.m_relayRunInfo = new Server.RelayRunInfo();
+		SetPrivate(m_gameManager.m_relayRunInfo, "m_characterInfo", info);
+		m_gameManager.m_player = m_player;
+		SetPrivate(m_gameManager, "m_userPet", new Pet0());
+
+		m_gameManager.ChangePlayer();
+		m_gameManager.OnJump();
+		Assert.Equal(new[] { 0, 1 }, new[] { m_runner.m_jumps, relay.m_jumps });
+	}
+
 }
 
 public class CharacterTests

@@ -92,6 +92,20 @@ public class SocialJobTests
 		Assert.Empty(m_client.m_mails.m_mailList);
 	}
 
+	// The mailbox's grid (PostGrid) as it shows: a row for each mail, with its message.
+	[Fact]
+	public void MailboxGridShowsEachMailsMessage()
+	{
+		ServerCollection.Login(a => a.Mail(null, ServerMail.Type.System, "Gift", new ServerPresent(ServerPresent.Type.Coin, 0, 300)));
+		GameObject grid = Ui("PostGrid");
+		grid.AddComponent<UIGrid>();
+		grid.AddComponent<PostGrid>().Item = Prefab.Make<PostItem>("PostItem");
+		Assert.Equal(NetErrorDefine.Success, Request(r => m_client.RequestMailInfo(r)));
+
+		grid.SetActive(true);
+		Assert.Equal("Gift", Assert.Single(grid.GetComponentsInChildren<PostItem>(true)).m_messageLabel.text);
+	}
+
 	[Fact]
 	public void ReviewMissionIsClearedAndPaid()
 	{
